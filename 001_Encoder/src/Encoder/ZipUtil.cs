@@ -1,0 +1,40 @@
+using System;
+using System.Text;
+using Contracts;
+
+namespace Encoder 
+{
+    public static class ZipUtil
+    {
+        /// <summary>
+        /// Builds the archiver for the given type; isBase64 applies only to Zip and GZip.
+        /// </summary>
+        public static IZipApi GetZIP(ZipType zipType, Encoding encoding, bool isBase64)
+        {
+            IZipApi zipApi;
+            switch (zipType)
+            {
+                case ZipType.Zip:
+                    zipApi = new Zip.ZipArc(encoding, isBase64);
+                    break;
+                case ZipType.GZip:
+                    zipApi = new GZip.GZipArc(encoding, isBase64);
+                    break;
+
+                case ZipType.EncoderGZip:
+                    zipApi = new EncoderGZip(zipType);
+                    break;
+
+                case ZipType.Encoder:
+                    zipApi = new EncodeHelper(zipType);
+                    break;
+                default:
+                    // An unknown type throws instead of returning null.
+                    throw new InvalidOperationException("Неожиданный тип архиватора");
+            }
+            return zipApi;
+        }
+
+
+    }
+}
