@@ -542,7 +542,7 @@ namespace AddressEngine
                 }
                 if(_logger != null) _logger.LogInformation("Town resolved - {0}, {1}", returnValue.townCode, returnValue.townName);
             }
-            foreach(int townIntID in towns) {
+            foreach(long townIntID in towns) {
                 var town = townsColl.FindOne(twn => twn.ObjectId == townIntID && twn.Deprecated == false);
                 if(!raions.Contains(town.Raion)) {
                     raions.Add(town.Raion);

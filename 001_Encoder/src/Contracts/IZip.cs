@@ -18,6 +18,7 @@ namespace Contracts
 		Zip,
 		GZip,
 		Encoder,
-		EncoderGZip
+		EncoderGZip,
+		No, Br, Gzip, Full, Max
 	}
 }

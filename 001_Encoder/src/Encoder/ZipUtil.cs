@@ -7,7 +7,7 @@ namespace Encoder
     public static class ZipUtil
     {
         /// <summary>
-        /// Builds the archiver for the given type; isBase64 applies only to Zip and GZip.
+        /// Builds the archiver for the given type; isBase64 applies only to Zip, GZip and Br.
         /// </summary>
         public static IZipApi GetZIP(ZipType zipType, Encoding encoding, bool isBase64)
         {
@@ -18,7 +18,14 @@ namespace Encoder
                     zipApi = new Zip.ZipArc(encoding, isBase64);
                     break;
                 case ZipType.GZip:
+                case ZipType.Gzip:
                     zipApi = new GZip.GZipArc(encoding, isBase64);
+                    break;
+                case ZipType.Br:
+                    zipApi = new Br.BrArc(encoding, isBase64);
+                    break;
+                case ZipType.No:
+                    zipApi = new NoArc(encoding);
                     break;
 
                 case ZipType.EncoderGZip:

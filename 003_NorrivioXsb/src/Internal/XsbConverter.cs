@@ -50,7 +50,7 @@ namespace Norrivio.Xsb.Internal
             return null;
         }
 
-        public static string ToHumanString(DateTime? value, DateTime? def = default)
+        public static string ToHumanString(this DateTime? value, DateTime? def = default)
         {
             if (value == null && def != null)
                 return def.Value.ToString("dd.MM.yyyy");
@@ -61,7 +61,7 @@ namespace Norrivio.Xsb.Internal
             return value.Value.ToString("dd.MM.yyyy");
         }
 
-        public static string ToHumanString(decimal? value, int fractionDigits = 2)
+        public static string ToHumanString(this decimal? value, int fractionDigits = 2)
         {
             // fractionDigits sets the number of decimals shown: 2 gives "0,00" style output and 0
             // gives a format ending in a bare point.

@@ -10,6 +10,14 @@ namespace Norrivio.Xsb.Model;
 /// </summary>
 public static class EntityModelExt
 {
+    /// <summary>
+    /// Accept without an argument: the visitor gets the default value of TArg.
+    /// </summary>
+    public static TResult Accept<TArg, TResult>(this EntityModel entity, IModelNodeVisitor<TArg, TResult> visitor)
+    {
+        return entity.Accept(visitor, default(TArg));
+    }
+
     public static XElement GetXmlOld(this EntityModel entity)
     {
         var visitor = new SerializeVisitor();

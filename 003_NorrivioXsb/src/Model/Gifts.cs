@@ -120,7 +120,7 @@ namespace Norrivio.Xsb.Model
         /// therefore repeats this override to hand the visitor its own type, and removing one sends
         /// that subclass to the Подарок overload.
         /// </summary>
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -172,7 +172,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -220,7 +220,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -281,7 +281,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -339,7 +339,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -386,7 +386,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -432,7 +432,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -477,7 +477,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -523,7 +523,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -788,7 +788,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }
@@ -896,7 +896,7 @@ namespace Norrivio.Xsb.Model
             }
         }
 
-        public override TResult Accept<TArg, TResult>(Model.Visitors.IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
+        public override TResult Accept<TArg, TResult>(IModelNodeVisitor<TArg, TResult> visitor, TArg arg)
         {
             return visitor.Visit(this, arg);
         }

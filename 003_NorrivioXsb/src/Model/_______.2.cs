@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Serialization;
 
-using Norrivio.Xsb.Model.Calc;
 using Norrivio.Xsb.Utils;
 
 namespace Norrivio.Xsb.Model
@@ -559,10 +558,10 @@ namespace Norrivio.Xsb.Model
                 (ISection)ЦифровыеУтилитарныеПрава, (ISection)ЦифроваяВалюта, (ISection)Счета, (ISection)Акции, (ISection)ЦенныеБумаги, (ISection)Пользование, (ISection)СрочныеОбязательства,
                 (ISection)Подарки, (ISection)Приложения, всеРазделы
             };
-            // ВсеРазделы receives every section except the appendix, NonExists entries and
+            // ВсеРазделы receives every section except the appendix, Unknown entries and
             // AllSections, so it never contains itself.
             всеРазделы.AddSections(_sections.Where(p =>
-                p.SectionNumber != SectionNumbers.Appendix && p.SectionNumber != SectionNumbers.NonExists &&
+                p.SectionNumber != SectionNumbers.Appendix && p.SectionNumber != SectionNumbers.Unknown &&
                 p.SectionNumber != SectionNumbers.AllSections));
         }
 

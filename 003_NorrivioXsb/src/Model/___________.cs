@@ -1,4 +1,3 @@
-using Norrivio.Xsb.Model.Helpers;
 using Norrivio.Xsb.UtilsImport.Sys;
 
 namespace Norrivio.Xsb.Model

@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using Norrivio.Xsb.Model.Helpers;
 using Norrivio.Xsb.Utils;
-using Norrivio.Xsb.UtilsImport.Entity.Sys;
 using Norrivio.Xsb.UtilsImport.Sys;
 
 namespace Norrivio.Xsb.Model

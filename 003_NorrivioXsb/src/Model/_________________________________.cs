@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Norrivio.Xsb.Model.Helpers;
 
 namespace Norrivio.Xsb.Model
 {

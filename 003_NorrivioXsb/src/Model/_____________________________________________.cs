@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Norrivio.Xsb.Model.Helpers;
 using Norrivio.Xsb.UtilsImport.Sys;
 
 namespace Norrivio.Xsb.Model

@@ -5,7 +5,7 @@ using System.Linq;
 using Norrivio.Xsb.Model;
 using Norrivio.Xsb.Providers;
 using Norrivio.Xsb.Utils;
-using Norrivio.Xsb.Providers.PackageComparer;
+using static Norrivio.Xsb.Providers.PackageComparer;
 
 namespace Norrivio.Xsb.Observers
 {

@@ -1,7 +1,5 @@
 using Norrivio.Xsb.Model;
 using Norrivio.Xsb.Providers;
-using Norrivio.Xsb.Providers.MessageBuilders;
-using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,8 +12,7 @@ using УчастиеВКоммерческихОрганизацияхИФонд
 using ДоходПолученныйОтПродажиДолиВУставномКапитале = Norrivio.Xsb.Model.ДоходПолученныйОтПродажиДолиВУставномКапитале;
 using ЦифроваяВалюта = Norrivio.Xsb.Model.ЦифроваяВалюта;
 using ДоходПолученныйОтПродажиЦифровойВалюты = Norrivio.Xsb.Model.ДоходПолученныйОтПродажиЦифровойВалюты;
-using Norrivio.Xsb.Providers.PackageComparer;
-using СобственностьПодарка = Norrivio.Xsb.Model.СобственностьПодарка;
+using static Norrivio.Xsb.Providers.PackageComparer;
 using ПодарокЦифровыеУтилитарныеПрава = Norrivio.Xsb.Model.ПодарокЦифровыеУтилитарныеПрава;
 using ПодарокЦифровыеИныеПрава = Norrivio.Xsb.Model.ПодарокЦифровыеИныеПрава;
 using ПодарокЦифроваяВалюта = Norrivio.Xsb.Model.ПодарокЦифроваяВалюта;

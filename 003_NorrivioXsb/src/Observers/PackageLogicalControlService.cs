@@ -1,14 +1,8 @@
 using System.Linq;
 using System.Collections.Generic;
 
-using Norrivio.Xsb.Compare;
 using Norrivio.Xsb.Model;
 using Norrivio.Xsb.Providers;
-using Norrivio.Xsb.Providers.Compare;
-using Norrivio.Xsb.Resources;
-using Norrivio.Xsb.Spravki;
-using Norrivio.Xsb.Services;
-using Norrivio.Xsb.Сравнение_Справок;
 
 namespace Norrivio.Xsb.Observers
 {

@@ -719,9 +719,9 @@ namespace Norrivio.Xsb.Observers
 
             // The counts are compared in both reports, but the warning is raised only when
             // CheckAkm11Weak also finds no sale income and no real-estate gift. For example, 3
-            // properties last year and 2 now, with no such income or gift, gives (true, 2, 3).
+            // properties last year and 2 now, with no such income or gift, gives (true, 3, 2).
             return (person1.Недвижимость.Count < person2.Недвижимость.Count && CheckAkm11Weak(person1),
-                person1.Недвижимость.Count, person2.Недвижимость.Count);
+                person2.Недвижимость.Count, person1.Недвижимость.Count);
         }
 
         /// <summary>
@@ -741,7 +741,7 @@ namespace Norrivio.Xsb.Observers
 
             return (person1.ТранспортныеСредства.Count < person2.ТранспортныеСредства.Count &&
                     CheckAkm13Weak(person1),
-                person1.ТранспортныеСредства.Count, person2.ТранспортныеСредства.Count);
+                person2.ТранспортныеСредства.Count, person1.ТранспортныеСредства.Count);
         }
 
         /// <summary>
@@ -765,7 +765,7 @@ namespace Norrivio.Xsb.Observers
                     CheckAkm143Weak(person1, "Цифровые финансовые активы") &&
                     CheckAkm143Weak(person1, "Цифровые права, включающие одновременно " +
                                              "цифровые финансовые активы и иные цифровые права"),
-                person1.ЦифровыеАктивы.Count, person2.ЦифровыеАктивы.Count);
+                person2.ЦифровыеАктивы.Count, person1.ЦифровыеАктивы.Count);
         }
 
         /// <summary>
@@ -785,7 +785,7 @@ namespace Norrivio.Xsb.Observers
 
             return (person1.ЦифровыеУтилитарныеПрава.Count < person2.ЦифровыеУтилитарныеПрава.Count &&
                     CheckAkm143Weak(person1, "Утилитарные цифровые права"),
-                person1.ЦифровыеУтилитарныеПрава.Count, person2.ЦифровыеУтилитарныеПрава.Count);
+                person2.ЦифровыеУтилитарныеПрава.Count, person1.ЦифровыеУтилитарныеПрава.Count);
         }
 
         /// <summary>
@@ -805,7 +805,7 @@ namespace Norrivio.Xsb.Observers
 
             return (person1.ЦифроваяВалюта.Count < person2.ЦифроваяВалюта.Count &&
                     CheckAkm143Weak(person1, "Цифровая валюта"),
-                person1.ЦифроваяВалюта.Count, person2.ЦифроваяВалюта.Count);
+                person2.ЦифроваяВалюта.Count, person1.ЦифроваяВалюта.Count);
         }
 
         /// <summary>
@@ -825,7 +825,7 @@ namespace Norrivio.Xsb.Observers
 
             return (person1.ЦенныеБумаги.Count < person2.ЦенныеБумаги.Count &&
                     CheckAkm143Weak(person1, "Ценные бумаги"),
-                person1.ЦенныеБумаги.Count, person2.ЦенныеБумаги.Count);
+                person2.ЦенныеБумаги.Count, person1.ЦенныеБумаги.Count);
         }
 
         /// <summary>
@@ -847,7 +847,7 @@ namespace Norrivio.Xsb.Observers
             // for securities.
             return (person1.Акции.Count < person2.Акции.Count &&
                     CheckAkm143Weak(person1, "Ценные бумаги"),
-                person1.Акции.Count, person2.Акции.Count);
+                person2.Акции.Count, person1.Акции.Count);
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using Norrivio.Xsb.Providers;
-using Norrivio.Xsb.Providers.PackageComparer;
+using static Norrivio.Xsb.Providers.PackageComparer;
 using System.Linq;
 
 namespace Norrivio.Xsb.Observers

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Norrivio.Xsb.Model;
 using Norrivio.Xsb.Model.Visitors;
-using PackageComparer;
+using static Norrivio.Xsb.Providers.PackageComparer;
 
 namespace Norrivio.Xsb.Providers;
 

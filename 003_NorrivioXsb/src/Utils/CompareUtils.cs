@@ -29,20 +29,20 @@ namespace Norrivio.Xsb.Utils {
       Пакет package1 = null,
       Пакет package2 = null,
       bool current = false,
-      bool analyseMode = false,
-      bool mainDeclarant = true) {
+      bool analyse = false,
+      bool saveCmpResult = true) {
       // Solutions are built on these copies, while the comparer works on the originals.
       var person1Solutions = ClonePerson(person1);
       var person2Solutions = ClonePerson(person2);
 
       var comparer = new PackageComparer(person1, person2,
         package1,
-        package2, current, analyseMode, mainDeclarant);
+        package2, current, analyse, saveCmpResult);
       // Services subscribe before Compare runs. In analyse mode only the person-level checks take
       // part.
-      if (!analyseMode) new PackageLogicalControlService().Subscribe(comparer);
+      if (!analyse) new PackageLogicalControlService().Subscribe(comparer);
       new PersonLogicalControlService().Subscribe(comparer);
-      if (!analyseMode) {
+      if (!analyse) {
         new SimpleLogicalControlService().Subscribe(comparer);
         new ComplexP1LogicalControlService().Subscribe(comparer);
         new ComplexP2LogicalControlService().Subscribe(comparer);

@@ -153,7 +153,7 @@ namespace Norrivio.Xsb.Utils
                });
             // If the first XML node can be read, the content is treated as plain XML and returned
             // unchanged. Otherwise it is decoded as base64 of UTF-32 text, which is what WriteXsb
-            // produces.
+            // produces, or of gzip text for #1.3.
             try
             {
                 using (StringReader strReader = new StringReader(data))
@@ -165,9 +165,14 @@ namespace Norrivio.Xsb.Utils
             }
             catch (XmlException)
             {
-                // Text written by WriteCompressedXsb is gzip, not UTF-32. It takes this path and
-                // yields garbage text, or throws FormatException if it is not valid base64.
+                // Text written by WriteCompressedXsb (prefix #1.3) is gzip of UTF-8 text.
                 byte[] bytes = Convert.FromBase64String(data);
+                if (prefix == Prfix13.Trim())
+                {
+                    using (var gzipStream = new GZipStream(new MemoryStream(bytes), CompressionMode.Decompress))
+                    using (var reader = new StreamReader(gzipStream, Encoding.UTF8))
+                        return reader.ReadToEnd();
+                }
                 return Encoding.UTF32.GetString(bytes);
             }
         }

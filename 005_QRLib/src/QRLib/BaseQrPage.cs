@@ -84,13 +84,13 @@ namespace QRLib
             ArcDict = new Dictionary<ZipType, IZipApi>
             {
                 {
-                    ZipType.No, Encoder.ZipUtil.GetZIP(ZipType.No, Encoder.EncodeHelper.GetEncoding(), false)
+                    ZipType.No, global::Encoder.ZipUtil.GetZIP(ZipType.No, global::Encoder.EncodeHelper.GetEncoding(), false)
                 },
                 {
-                    ZipType.Br, Encoder.ZipUtil.GetZIP(ZipType.Br, Encoder.EncodeHelper.GetEncoding(), false)
+                    ZipType.Br, global::Encoder.ZipUtil.GetZIP(ZipType.Br, global::Encoder.EncodeHelper.GetEncoding(), false)
                 },
                 {
-                    ZipType.Gzip, Encoder.ZipUtil.GetZIP(ZipType.Gzip, Encoder.EncodeHelper.GetEncoding(), false)
+                    ZipType.Gzip, global::Encoder.ZipUtil.GetZIP(ZipType.Gzip, global::Encoder.EncodeHelper.GetEncoding(), false)
                 }
             };
             // Ranges are added H, Q, M, L; checkIsInSize returns the first level that fits, so

@@ -188,7 +188,7 @@ namespace QRLib
                     "Qr-коды собраны в разных версиях программы");
             }
 
-            Version version = prefixes.Select(a => a.Version).First();
+            System.Version version = prefixes.Select(a => a.Version).First();
             bool toParseComplex;
             if (version.Major == 0 && version.Minor == 0 &&
                 version.Build == 0 && version.Revision == 37)

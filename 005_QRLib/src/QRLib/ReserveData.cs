@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Xml.Linq;
-using QRLib.Zip;
-using QRLib.Qr;
-using QRLib.Contracts;
+using Contracts;
 using Shared.Base;
 
 namespace QRLib
@@ -35,7 +33,8 @@ namespace QRLib.Data
        /// encoded data.
        /// </summary>
        public const string ROOT_ELEMENT_NAME = "r";
-       public const string DATETIME_FORMAT = "yyyy-MM-dd hh:mm:ss";
+       public const string ResultNodeName = ROOT_ELEMENT_NAME;
+       public const string DATETIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
        /// <summary>
        /// Equals the highest value in _priority.
        /// </summary>
@@ -466,7 +465,7 @@ namespace QRLib.Data
 
            foreach (var currentRange in _eclRanges.Where(a => a.ErrCorrLevel != ErrorCorrectionLevelExternal.L).ToList())
            {
-               QrCodeInfo info = getQrString(mainQrCodeInfo, currentRange, matrixSize, out arc);
+               QrCodeInfo info = getQrString(mainQrCodeInfo, currentRange, matrixSize, out ZipType infoArc);
                if (info == null)
                {
                    break;
@@ -474,6 +473,7 @@ namespace QRLib.Data
 
                ranges = currentRange;
                result = info;
+               arc = infoArc;
            }
 
            return result;
@@ -486,6 +486,7 @@ namespace QRLib.Data
 
            QrCodeInfo result = null;
            arc = ZipType.Max;
+           ZipType tmpArc;
            QrCodeInfo mainQrCodeInfoTmp = mainQrCodeInfo.Clone();
 
            // Each pass encodes one more field than the last: priority 0 alone, then 0..1, and so
@@ -495,9 +496,9 @@ namespace QRLib.Data
            {
                var tmpStr = GetXElement(priorityIndex).ToString();
                string doc;
-               arc = getBestArc(tmpStr, out doc);
+               tmpArc = getBestArc(tmpStr, out doc);
                mainQrCodeInfoTmp.Data = doc;
-               var qrCodePrefix = new QrCodePrefix(mainQrCodeInfoTmp, arc, 1, 1);
+               var qrCodePrefix = new QrCodePrefix(mainQrCodeInfoTmp, tmpArc, 1, 1);
 
                if (eclRangesCur.BytesTo <= qrCodePrefix.QrCodeString.Length)
                {
@@ -505,6 +506,7 @@ namespace QRLib.Data
                }
 
                result = mainQrCodeInfoTmp.Clone();
+               arc = tmpArc;
            }
 
            return result;

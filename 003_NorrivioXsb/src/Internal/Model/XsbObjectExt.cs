@@ -152,9 +152,9 @@ namespace Norrivio.Xsb.Internal.Model
 		/// Changes the "operation" attribute to "100" only when the attribute is already present;
 		/// it never adds it.
 		/// </summary>
-		private static void SetAction(XsbEntity entity)
+		private static void SetAction(XsbObject obj)
 		{
-			if (entity.ElementAttributes.ContainsKey("operation"))
+			if (obj is XsbEntity entity && entity.ElementAttributes.ContainsKey("operation"))
 			{
 				entity.ElementAttributes["operation"] = "100";
 			}

@@ -71,11 +71,11 @@ public class AddressValidationVisitor<TResult> : BaseVisitor<PropDesc, TResult>,
     {
         Writer.BeginTreeNode(item.DeclarationDescription(), ТипРаздела.НеЗадан);
         
-        Writer.BeginTreeNode(nameof(ТитульныйЛист), ТипРаздела.НеЗадан);
+        Writer.BeginTreeNode(nameof(Справка.ТитульныйЛист), ТипРаздела.НеЗадан);
         // Personal data blocks are optional; a null one is skipped and the title page node stays
         // even when empty.
-        item.ТитульныйЛист.ЛичныеДанныеЗаявителя?.Accept(this, new PropDesc(nameof(ТитульныйЛист.ЛичныеДанныеЗаявителя), null));
-        item.ТитульныйЛист.ЛичныеДанные?.Accept(this, new PropDesc(nameof(ТитульныйЛист.ЛичныеДанные), null));
+        item.ТитульныйЛист.ЛичныеДанныеЗаявителя?.Accept(this, new PropDesc(nameof(СекцияТитульныйЛист.ЛичныеДанныеЗаявителя), null));
+        item.ТитульныйЛист.ЛичныеДанные?.Accept(this, new PropDesc(nameof(СекцияТитульныйЛист.ЛичныеДанные), null));
         Writer.EndTreeNode();
        
         // Sections are visited in declaration order, so the tree mirrors the form's section

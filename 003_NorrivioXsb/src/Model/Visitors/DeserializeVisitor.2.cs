@@ -171,11 +171,6 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
         return item;
     }
 
-    /// <summary>
-    /// The НаименованиеНедвижимогоИмущества key and the Пояснения key both write to the same
-    /// property, Пояснения. When both are present, whichever action runs last decides the stored
-    /// value.
-    /// </summary>
     public object Visit(ДоходПолученныйОтПродажиКвартиры item, object arg)
     {
         ReadCommonAttributes(item);
@@ -183,7 +178,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
         ReadAttributes(new Dictionary<string, Action<XsbEntity>>
         {
             { "ВеличинаДохода", entity => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
-            { "НаименованиеНедвижимогоИмущества", entity => { item.Пояснения = entity.ConvertToString(); } },
+            { "НаименованиеНедвижимогоИмущества", entity => { item.НаименованиеНедвижимогоИмущества = entity.ConvertToString(); } },
             { "МестонахождениеИмущества", entity => item.МестонахождениеИмущества = ReadAttributeAsComplexChild<Адрес>(entity, "МестонахождениеИмущества") },
             { "Собственность", entity => { item.Собственность = ConvertСобственность(entity); } },
             { "Площадь", entity => { item.Площадь = entity.ConvertToDecimal(); } },

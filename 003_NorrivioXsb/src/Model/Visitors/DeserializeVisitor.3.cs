@@ -177,7 +177,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
                 [nameof(РасходНаПриобретениеЦенныхБумаг.СуммаСделки)] = (entity) => item.СуммаСделки = entity.ConvertToDecimal(),
                 ["ИсточникиСредств"] = (entity) =>
                 {
-                    this.ReadAttributeAsChildrenCollection(
+                    ReadAttributeAsChildrenCollection(
                         item.ИсточникиСредств,
                         entity,
                         "ИсточникиСредств");
@@ -199,7 +199,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
                 [nameof(РасходНаПриобретениеЦенныхБумаг.СуммаСделки)] = (entity) => item.СуммаСделки = entity.ConvertToDecimal(),
                 ["ИсточникиСредств"] = (entity) =>
                 {
-                    this.ReadAttributeAsChildrenCollection(
+                    ReadAttributeAsChildrenCollection(
                         item.ИсточникиСредств,
                         entity,
                         "ИсточникиСредств");
@@ -236,7 +236,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
             [nameof(РасходНаПриобретениеТранспортногоСредства.СуммаСделки)] = (entity) => item.СуммаСделки = entity.ConvertToDecimal(),
             ["ИсточникиСредств"] = (entity) =>
             {
-                this.ReadAttributeAsChildrenCollection(
+                ReadAttributeAsChildrenCollection(
                     item.ИсточникиСредств,
                     entity,
                     "ИсточникиСредств");
@@ -269,7 +269,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
             [nameof(РасходНаПриобретениеИногоНедвижимогоИмущества.СуммаСделки)] = (entity) => item.СуммаСделки = entity.ConvertToDecimal(),
             ["ИсточникиСредств"] = (entity) =>
             {
-                this.ReadAttributeAsChildrenCollection(
+                ReadAttributeAsChildrenCollection(
                     item.ИсточникиСредств,
                     entity,
                     "ИсточникиСредств");
@@ -299,7 +299,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
             [nameof(РасходНаПриобретениеЗемельногоУчастка.СуммаСделки)] = (entity) => item.СуммаСделки = entity.ConvertToDecimal(),
             ["ИсточникиСредств"] = (entity) =>
             {
-                this.ReadAttributeAsChildrenCollection(
+                ReadAttributeAsChildrenCollection(
                     item.ИсточникиСредств,
                     entity,
                     "ИсточникиСредств");
@@ -331,7 +331,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
             [nameof(РасходНаПриобретениеЦифровойВалюты.СуммаСделки)] = (entity) => item.СуммаСделки = entity.ConvertToDecimal(),
             ["ИсточникиСредств"] = (entity) =>
             {
-                this.ReadAttributeAsChildrenCollection(
+                ReadAttributeAsChildrenCollection(
                     item.ИсточникиСредств,
                     entity,
                     "ИсточникиСредств");
@@ -368,7 +368,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
             [nameof(РасходНаПриобретениеЦифровогоФинансовогоАктива.СуммаСделки)] = (entity) => item.СуммаСделки = entity.ConvertToDecimal(),
             [nameof(РасходНаПриобретениеЦифровогоФинансовогоАктива.ИсточникиСредств)] = (entity) =>
             {
-                this.ReadAttributeAsChildrenCollection(
+                ReadAttributeAsChildrenCollection(
                     item.ИсточникиСредств,
                     entity,
                     "ИсточникиСредств");
@@ -401,7 +401,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
             {
                 // The location is a nested address node, read as its own child object instead of a
                 // scalar.
-                item.МестонахождениеИмущества = this.ReadAttributeAsComplexChild<Адрес>(
+                item.МестонахождениеИмущества = ReadAttributeAsComplexChild<Адрес>(
                     entity,
                     "МестонахождениеИмущества");
             },
@@ -424,7 +424,7 @@ internal partial class DeserializeVisitor : IModelNodeVisitor<object, object>
             ["Пояснения"] = (entity) => item.Пояснения = entity.ConvertToString(),
             ["МестонахождениеИмущества"] = (entity) =>
             {
-                item.МестонахождениеИмущества = this.ReadAttributeAsComplexChild<Адрес>(
+                item.МестонахождениеИмущества = ReadAttributeAsComplexChild<Адрес>(
                     entity,
                     "МестонахождениеИмущества");
             },

@@ -131,6 +131,7 @@ internal partial class DeserializeVisitor
             [nameof(ТранспортноеСредство.ГодВыпуска)] = (entity) => item.ГодВыпуска = entity.ConvertToUint(),
             [nameof(ТранспортноеСредство.ВидИмущества)] = (entity) => item.ВидИмущества = entity.ConvertToString(),
             [nameof(ТранспортноеСредство.МестоРегистрации)] = (entity) => item.МестоРегистрации = entity.ConvertToString(),
+            [nameof(ТранспортноеСредство.РегистрационныйНомер)] = (entity) => item.РегистрационныйНомер = entity.ConvertToString(),
             [nameof(ТранспортноеСредство.ВидАктива)] = (entity) => item.ВидАктива = entity.ConvertToString()
         });
         return item;
@@ -173,6 +174,7 @@ internal partial class DeserializeVisitor
     public object Visit(ЦифроваяВалюта item, object arg)
     {
         ReadCommonAttributes(item);
+        ReadObsoletAttributes(item);
         // Unlike the other visitors, these keys are literal stored names with underscores, not
         // nameof. Renaming a property here does not change the key, so each string must keep
         // matching the stored attribute name exactly.

@@ -28,7 +28,7 @@ namespace Norrivio.Xsb.Model.Visitors
                 if (subImushestvo == null) throw new XsbParserException("Один из элементов раздела Подарки не содержит поле ВидИмущества, хотя ВидАктива = 'Имущество'.");
                 if (subImushestvo.Value == "ТранспортноеСредство")
                 {
-                    result = ConvertПодарок(element, "");
+                    result = ConvertПодарок(element, "ПодарокТранспортноеСредство");
                 }
                 else
                 {
@@ -36,12 +36,12 @@ namespace Norrivio.Xsb.Model.Visitors
                 }
             }
 
-            if (subItem.Value == "УчастиеВКоммерческихОрганизацияхИФондах") result = ConvertПодарок(element, "");
-            if (subItem.Value == "ЦенныеБумаги") result = ConvertПодарок(element, "");
-            if (subItem.Value == "Цифровая_валюта") result = ConvertПодарок(element, "");
-            if (subItem.Value == "Утилитарные_цифровые_права") result = ConvertПодарок(element, "");
-            if (subItem.Value == "Цифровые_финансовые_активы") result = ConvertПодарок(element, "");
-            if (subItem.Value == "Цифровые_иные_права") result = ConvertПодарок(element, "");
+            if (subItem.Value == "УчастиеВКоммерческихОрганизацияхИФондах") result = ConvertПодарок(element, "ПодарокУчастиеВКоммерческихОрганизацияхИФондах");
+            if (subItem.Value == "ЦенныеБумаги") result = ConvertПодарок(element, "ПодарокЦенныеБумаги");
+            if (subItem.Value == "Цифровая_валюта") result = ConvertПодарок(element, "ПодарокЦифроваяВалюта");
+            if (subItem.Value == "Утилитарные_цифровые_права") result = ConvertПодарок(element, "ПодарокЦифровыеУтилитарныеПрава");
+            if (subItem.Value == "Цифровые_финансовые_активы") result = ConvertПодарок(element, "ПодарокЦифровыеФинансовыеАктивы");
+            if (subItem.Value == "Цифровые_иные_права") result = ConvertПодарок(element, "ПодарокЦифровыеИныеПрава");
 
             return result;
         }
@@ -81,7 +81,7 @@ namespace Norrivio.Xsb.Model.Visitors
                 if (subImushestvo == null) throw new XsbParserException("Один из элементов раздела Расходы не содержит поле ВидИмущества, хотя ВидАктива = 'Имущество'.");
                 if (subImushestvo.Value == "ТранспортноеСредство")
                 {
-                    result = ConvertРасход(element, "");
+                    result = ConvertРасход(element, "РасходНаПриобретениеТранспортногоСредства");
                 }
                 else
                 {
@@ -89,10 +89,10 @@ namespace Norrivio.Xsb.Model.Visitors
                 }
             }
 
-            if (подитем.Value == "УчастиеВКоммерческихОрганизацияхИФондах") result = ConvertРасход(element, "");
-            if (подитем.Value == "ЦенныеБумаги") result = ConvertРасход(element, "");
-            if (подитем.Value == "Цифровая_валюта") result = ConvertРасход(element, "");
-            if (подитем.Value == "Цифровые_финансовые_активы") result = ConvertРасход(element, "");
+            if (подитем.Value == "УчастиеВКоммерческихОрганизацияхИФондах") result = ConvertРасход(element, "РасходНаПриобретениеЦенныхБумаг");
+            if (подитем.Value == "ЦенныеБумаги") result = ConvertРасход(element, "РасходНаПриобретениеЦенныхБумаг");
+            if (подитем.Value == "Цифровая_валюта") result = ConvertРасход(element, "РасходНаПриобретениеЦифровойВалюты");
+            if (подитем.Value == "Цифровые_финансовые_активы") result = ConvertРасход(element, "РасходНаПриобретениеЦифровыхФинансовыхАктивов");
 
             return result;
         }

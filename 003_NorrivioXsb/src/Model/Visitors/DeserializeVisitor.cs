@@ -65,11 +65,14 @@ namespace Norrivio.Xsb.Model.Visitors {
 					},
 					{
 						"ДокументУдостоверяющийЛичность", entity => item.ДокументУдостоверяющийЛичность =
-							ReadAttributeAsComplexChild<Паспорт, InterdictionResult>(
-								entity, "ДокументУдостоверяющийЛичность",
-								statement => statement is Паспорт parsedStatement
-									? parsedStatement
-									: null
+							ReadComplexObjectFromFactoryMethod(
+								new Dictionary<string, Func<Документ>> {
+									{ "Паспорт", () => new Паспорт() },
+									{ "ДругойДокумент", () => new ДругойДокумент() },
+									{ "ИностранныйДокумент", () => new ИностранныйДокумент() },
+									{ "СвидетельствоОРождении", () => new СвидетельствоОРождении() }
+								},
+								entity.Items.First()
 							)
 					}
 				}

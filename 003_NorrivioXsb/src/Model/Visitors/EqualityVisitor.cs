@@ -1211,6 +1211,18 @@ public class EqualityVisitor : IModelNodeVisitor<EntityModel, bool>
         return string.Equals(element1.Страна, element2.Страна) && string.Equals(element1.Индекс, element2.Индекс) && string.Equals(element1.Город, element2.Город) && string.Equals(element1.Дом, element2.Дом) && string.Equals(element1.Квартира, element2.Квартира) && string.Equals(element1.Корпус, element2.Корпус) && string.Equals(element1.Район, element2.Район) && string.Equals(element1.Регион, element2.Регион) && string.Equals(element1.Строение, element2.Строение) && string.Equals(element1.ДополнительнаяИнформация, element2.ДополнительнаяИнформация) && string.Equals(element1.Улица, element2.Улица);
     }
 
+    public bool Visit(КЛАДР element1, EntityModel other)
+    {
+        var element2 = other as КЛАДР;
+        var answer = PrepareEquality(element1, element2);
+        if (answer != null)
+        {
+            return answer.Value;
+        }
+        // All four codes take part.
+        return string.Equals(element1.Код4, element2.Код4) && string.Equals(element1.Код8, element2.Код8) && string.Equals(element1.Код16, element2.Код16) && string.Equals(element1.Код32, element2.Код32);
+    }
+
     public bool Visit(Приложение element1, EntityModel other)
     {
         var element2 = other as Приложение;
@@ -1266,6 +1278,140 @@ public class EqualityVisitor : IModelNodeVisitor<EntityModel, bool>
         // No address is compared for a legal-entity gift party; only ИНН, ОГРН, the recipient and
         // the entity name count.
         return string.Equals(element1.ИНН, element2.ИНН) && string.Equals(element1.ОГРН, element2.ОГРН) && string.Equals(element1.Приобретатель, element2.Приобретатель) && string.Equals(element1.ЮрЛицо, element2.ЮрЛицо);
+    }
+
+    /// <summary>
+    /// The package, declarations, sections, containers, base types and reviews below are not
+    /// compared and throw NotImplementedException.
+    /// </summary>
+    public bool Visit(Пакет element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(Справка element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(EntityModel element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(BaseModel element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(BaseSection element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СекцияТитульныйЛист element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(SectionCollectionObjExtender element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СправкаДоходыCollectionObj element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СправкаНедвижимостьCollectionObj element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СправкаПодаркиCollectionObj element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СправкаРасходыCollectionObj element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СправкаСчетаCollectionObj element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СправкаТранспортныеСредстваCollectionObj element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(Документ element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(Доход element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(ДоходОсновнойБазовый element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(ДоходИнойБазовый element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(ДоходСвязанныйСНедвижимостью element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(ДоходПолученныйОтПродажиЦифровыхФинансовыхАктивовЦифровыхПрав element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(НедвижимоеИмущество element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(СубъектПрава element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(ЦифровыеПрава element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(ЦифровыеАктивы element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(Рецензия element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(КомментарийРецензии element1, EntityModel other)
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool Visit(Рецензии element1, EntityModel other)
+    {
+        throw new NotImplementedException();
     }
 
     /// <summary>

@@ -8,9 +8,9 @@ namespace Norrivio.Xsb.Model.Visitors
     {
         private readonly Action<EntityModel, TArg> _callback;
 
-        public ForEachVisitor(Action<EntityModel, TArg> callback)
+        public ForEachVisitor(Action<EntityModel, TArg> innerOp)
         {
-            _callback = callback;
+            _callback = innerOp;
         }
 
         public override TResult Visit(Справка item, TArg arg)

@@ -1,7 +1,4 @@
 using System;
-using Norrivio.Xsb.Model.Parsing;
-using Norrivio.Xsb.Model.ValueObject;
-using Norrivio.Xsb.Model.Parsing.Reflection;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 

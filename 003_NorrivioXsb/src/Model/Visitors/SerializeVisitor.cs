@@ -351,6 +351,25 @@ namespace Norrivio.Xsb.Model.Visitors
             return item;
         }
         /// <summary>
+        /// The older kind of the property sale, written like ДоходПолученныйОтПродажиИмущества.
+        /// Its ВидИногоДохода value names the newer kind, so the kind this type is read back from
+        /// is written as a fixed literal.
+        /// </summary>
+        public object Visit(ДоходПолученныйОтПродажиИногоИмущества item, object arg)
+        {
+            BeginXsbObject(item, "Доход")
+                .Execute(() => WriteFilter(item))
+                .Execute(() => VisitInternal("Собственность", item.Собственность))
+                .AddXsbAttribute("ВеличинаДохода", item.ВеличинаДохода, XsbOptions.PrintOn)
+                .AddXsbAttribute("КатегорияДохода", item.КатегорияДохода, XsbOptions.StoreOff)
+                .AddXsbAttribute("ВидИногоДохода", "ДоходПолученныйОтПродажиИногоИмущества")
+                .AddXsbAttribute("НаименованиеИмущества", item.НаименованиеИмущества)
+                .AddXsbAttribute("СведениеОДоходе", item.СведениеОДоходе, XsbOptions.PrintOn | XsbOptions.StoreOff)
+                .AddXsbAttribute("ВидДохода", item.ВидДохода)
+                .EndXsbObject();
+            return item;
+        }
+        /// <summary>
         /// КатегорияДохода is not stored. The real-estate name and Пояснения come in addition to
         /// the shape of the other sales.
         /// </summary>
@@ -541,6 +560,24 @@ namespace Norrivio.Xsb.Model.Visitors
         }
 
         /// <summary>
+        /// ВидДохода is ИнойДоход, which readers resolve through ВидИногоДохода. The type has no
+        /// own ВидИногоДохода, so the old-format literal "ИнойДоход" is written.
+        /// </summary>
+        public object Visit(ДоходИной item, object arg)
+        {
+            BeginXsbObject(item, "Доход")
+                .Execute(() => WriteFilter(item))
+                .AddXsbAttribute("ВеличинаДохода", item.ВеличинаДохода, XsbOptions.PrintOn)
+                .AddXsbAttribute("КатегорияДохода", item.КатегорияДохода)
+                .AddXsbAttribute("СведениеОДоходе", item.СведениеОДоходе, XsbOptions.StoreOff)
+                .AddXsbAttribute("ВидДохода", item.ВидДохода)
+                .AddXsbAttribute("ВидИногоДохода", "ИнойДоход", XsbOptions.StoreOn)
+                .Execute(() => WriteКС(item))
+                .EndXsbObject();
+            return item;
+        }
+
+        /// <summary>
         /// ВидИногоДохода is a fixed literal, not item.ВидИногоДохода, so every sale of this kind
         /// stores the same value whatever the model holds. The underscore attribute names are the
         /// format's names and differ from the C# property names.
@@ -653,6 +690,19 @@ namespace Norrivio.Xsb.Model.Visitors
             // Visit(ИсточникСредств) opens through VisitInternal. Visited with no attribute open,
             // it has nothing to attach to.
             _writer.SetValue(item.Источник);
+            return item;
+        }
+        /// <summary>
+        /// An expense of unknown kind writes only the part common to all expenses.
+        /// </summary>
+        public object Visit(Расход item, object arg)
+        {
+            BeginXsbObject(item, "Расход")
+                .AddXsbAttribute("Наименование", item.Наименование, XsbOptions.StoreOff)
+                .AddXsbAttribute("СуммаСделки", item.СуммаСделки, XsbOptions.StoreOn)
+                .AddXsbAttribute("СуммаСделкиДляПечати", item.СуммаСделкиДляПечати, XsbOptions.PrintOn | XsbOptions.StoreOff)
+                .Execute(() => WriteКС(item))
+                .EndXsbObject();
             return item;
         }
         /// <summary>
@@ -879,6 +929,28 @@ namespace Norrivio.Xsb.Model.Visitors
                 .EndXsbObject();
             return item;
 
+        }
+        /// <summary>
+        /// The same layout as Дача under its own name.
+        /// </summary>
+        public object Visit(ДачныйДом item, object arg)
+        {
+            BeginXsbObject(item, "ДачныйДом")
+                .AddXsbAttribute("НаименованиеНедвижимогоИмущества", item.НаименованиеНедвижимогоИмущества)
+                .AddXsbAttribute("ВидИмущества", item.ВидИмущества)
+                .AddXsbAttribute("ВидНедвижимогоИмущества", item.ВидНедвижимогоИмущества, XsbOptions.PrintOff)
+                .Execute(() => VisitInternal("МестонахождениеИмущества", item.МестонахождениеИмущества))
+                .AddXsbAttribute("Площадь", item.Площадь, XsbOptions.PrintOff)
+                .AddXsbAttribute("НаименованиеНедвижимогоИмуществаСПояснением", item.НаименованиеНедвижимогоИмуществаСПояснением, XsbOptions.PrintOn | XsbOptions.StoreOff)
+                .AddXsbAttribute("НаименованиеИмущества", item.НаименованиеИмущества, XsbOptions.PrintOn | XsbOptions.StoreOff)
+                .AddXsbAttribute("ВидАктива", item.ВидАктива)
+                .AddXsbAttribute("НаименованиеИмуществаБезАдреса", item.НаименованиеИмуществаБезАдреса, XsbOptions.PrintOn | XsbOptions.StoreOff)
+                .AddXsbAttribute("Пояснения", item.Пояснения)
+                .AddXsbAttribute("НеПредусмотреноУказаниеПлощади", item.НеПредусмотреноУказаниеПлощади)
+                .AddXsbAttribute("ПлощадьДляПечати", item.ПлощадьДляПечати, XsbOptions.StoreOff)
+                .AddXsbAttribute("Наименование", item.Наименование, XsbOptions.StoreOff)
+                .EndXsbObject();
+            return item;
         }
         /// <summary>
         /// The layout matches ЖилойДом except that the kind is written before the location.
@@ -1390,6 +1462,30 @@ namespace Norrivio.Xsb.Model.Visitors
             return item;
         }
 
+        /// <summary>
+        /// A gift of unknown kind writes only the common part: the recipient and no property.
+        /// </summary>
+        public object Visit(Подарок item, object arg)
+        {
+            СубъектПрава приобретатель = item.ПриобретательИмущества;
+            BeginXsbObject(item, "Подарок")
+                .AddXsbAttribute("ОснованиеОтчуждения", item.ОснованиеОтчуждения)
+                .AddXsbAttribute("ЮрФизЛицо", item.ЮрФизЛицо)
+                .Execute(() => WriteAttrs(приобретатель))
+                .AddXsbAttribute("Приобретатель", item.Приобретатель)
+                .AddXsbAttribute("Наименование", item.Наименование, XsbOptions.StoreOff)
+                .Execute(() => WriteКС(item))
+                .EndXsbObject();
+            return item;
+        }
+
+        /// <summary>
+        /// Gift recipients have no object of their own; their fields go flat into the gift.
+        /// </summary>
+        public object Visit(ФизическоеЛицоСубъектДарения item, object arg) => item.Accept(_usageVisitor, arg);
+
+        public object Visit(ЮридическоеЛицоСубъектДарения item, object arg) => item.Accept(_usageVisitor, arg);
+
         public object Visit(Пакет item, object arg)
         {
             // The flags are computed before writing starts and are stored after the Справки
@@ -1555,6 +1651,140 @@ namespace Norrivio.Xsb.Model.Visitors
                 .Execute(() => WriteКС(item))
                 .EndXsbObject();
             return item;
+        }
+
+        /// <summary>
+        /// Base types, sections, containers and reviews below are never written as XSB objects and
+        /// throw NotImplementedException.
+        /// </summary>
+        public object Visit(EntityModel item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(BaseModel item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(BaseSection item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СекцияТитульныйЛист item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(SectionCollectionObjExtender item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаДоходыCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаНедвижимостьCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаПодаркиCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаРасходыCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаСчетаCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаТранспортныеСредстваCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Документ item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Доход item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходОсновнойБазовый item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходИнойБазовый item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходСвязанныйСНедвижимостью item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходПолученныйОтПродажиЦифровыхФинансовыхАктивовЦифровыхПрав item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Имущество item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(НедвижимоеИмущество item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СубъектПрава item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ЦифровыеПрава item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ЦифровыеАктивы item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(КредитнаяОрганизация item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Рецензия item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(КомментарийРецензии item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Рецензии item, object arg)
+        {
+            throw new NotImplementedException();
         }
 
         /// <summary>

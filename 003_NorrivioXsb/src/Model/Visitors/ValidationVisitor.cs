@@ -257,6 +257,16 @@ namespace Norrivio.Xsb.Model.Visitors
             return item;
         }
 
+        public object Visit(ДоходПолученныйОтПродажиИногоИмущества item, object arg)
+        {
+            BeginTreeNode("Доход, полученный от продажи имущества")
+                .Assert("Величина дохода", item.ВеличинаДохода)
+                .Assert("Наименование имущества", item.НаименованиеИмущества)
+            .EndTreeNode();
+
+            return item;
+        }
+
         public object Visit(ДоходПолученныйОтПродажиИногоНедвижимогоИмущества item, object arg)
         {
             BeginTreeNode("Доход, полученный от продажи иного недвижимого имущества")
@@ -349,6 +359,15 @@ namespace Norrivio.Xsb.Model.Visitors
             return item;
         }
 
+        public object Visit(ДоходИной item, object arg)
+        {
+            BeginTreeNode("Доход иной")
+                .Assert("Величина дохода", item.ВеличинаДохода)
+            .EndTreeNode();
+
+            return item;
+        }
+
         public object Visit(ДоходПолученныйОтПродажиЦифровыхФинансовыхАктивов item, object arg)
         {
             BeginTreeNode("Доход, полученный от продажи цифровых финансовых активов")
@@ -407,6 +426,18 @@ namespace Norrivio.Xsb.Model.Visitors
 
         public object Visit(ИсточникСредствБазовый item, object arg)
         {
+            return item;
+        }
+
+        /// <summary>
+        /// An expense of unknown kind is checked only for the common deal amount.
+        /// </summary>
+        public object Visit(Расход item, object arg)
+        {
+            BeginTreeNode($"Расход ({item.Наименование})")
+                .Assert("Сумма сделки", item.СуммаСделки)
+            .EndTreeNode();
+
             return item;
         }
 
@@ -554,6 +585,15 @@ namespace Norrivio.Xsb.Model.Visitors
         }
 
         public object Visit(Дача item, object arg)
+        {
+            _writer
+                .Assert("Местонахождение имущества", item.МестонахождениеИмущества?.ДляПечати)
+                .Assert("Площадь", item.Площадь);
+
+            return item;
+        }
+
+        public object Visit(ДачныйДом item, object arg)
         {
             _writer
                 .Assert("Местонахождение имущества", item.МестонахождениеИмущества?.ДляПечати)
@@ -947,6 +987,29 @@ namespace Norrivio.Xsb.Model.Visitors
         }
 
         /// <summary>
+        /// A gift of unknown kind gets only the checks common to all gifts.
+        /// </summary>
+        public object Visit(Подарок item, object arg)
+        {
+            var приобретатель = item.ПриобретательИмущества;
+
+            BeginTreeNode($"Подарок ({item.Наименование})")
+                .Assert("Основание отчуждения", item.ОснованиеОтчуждения)
+                .Assert("Приобретатель имущества", приобретатель)
+                .Execute(() => приобретатель?.Accept(_usageVisitor, arg))
+                .EndTreeNode();
+
+            return item;
+        }
+
+        /// <summary>
+        /// Gift recipients are checked by the usage visitor, inside the node the caller has open.
+        /// </summary>
+        public object Visit(ФизическоеЛицоСубъектДарения item, object arg) => item.Accept(_usageVisitor, arg);
+
+        public object Visit(ЮридическоеЛицоСубъектДарения item, object arg) => item.Accept(_usageVisitor, arg);
+
+        /// <summary>
         /// The "Пакет справок" node is created only when the package holds at least one Справка.
         /// </summary>
         public object Visit(Пакет item, object arg)
@@ -1119,6 +1182,140 @@ namespace Norrivio.Xsb.Model.Visitors
             .EndTreeNode();
 
             return item;
+        }
+
+        /// <summary>
+        /// Base types, sections, containers and reviews below are never reached through Accept and
+        /// throw NotImplementedException.
+        /// </summary>
+        public object Visit(EntityModel item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(BaseModel item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(BaseSection item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СекцияТитульныйЛист item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(SectionCollectionObjExtender item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаДоходыCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаНедвижимостьCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаПодаркиCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаРасходыCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаСчетаCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СправкаТранспортныеСредстваCollectionObj item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Документ item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Доход item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходОсновнойБазовый item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходИнойБазовый item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходСвязанныйСНедвижимостью item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ДоходПолученныйОтПродажиЦифровыхФинансовыхАктивовЦифровыхПрав item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Имущество item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(НедвижимоеИмущество item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(СубъектПрава item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ЦифровыеПрава item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(ЦифровыеАктивы item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(КредитнаяОрганизация item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Рецензия item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(КомментарийРецензии item, object arg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object Visit(Рецензии item, object arg)
+        {
+            throw new NotImplementedException();
         }
 
         /// <summary>

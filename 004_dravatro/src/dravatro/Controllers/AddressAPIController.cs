@@ -6,9 +6,7 @@ using System.ComponentModel.DataAnnotations;
 using Microsoft.Extensions.Logging;
 using AddressEngine;
 using dravatro.Common;
-using AddressEngine.Interfaces;
 using Norrivio.Xsb.Model;
-using Norrivio.Xsb.Model.Exceptions;
 
 namespace dravatro.Controllers
 {

@@ -9,11 +9,8 @@ namespace dravatro.Controllers
     using System.ObjectModel.DataProcessing;
     using dravatro.Models.System.ObjectModel.DataProcessing;
 
-    using dravatro.Models.Documents;
 
-    using Norrivio.Xsb.Api.Models;
 
-    using Norrivio.Common.Extensions;
     using dravatro.Models;
 
     [ApiController]

@@ -1,4 +1,3 @@
-using Norrivio.Xsb.Api.Models;
 using Norrivio.Xsb.Model;
 using Norrivio.Xsb.Providers;
 using Norrivio.Xsb.Utils;
@@ -148,7 +147,7 @@ namespace dravatro.Controllers
                         object deserialized = JsonConvert.DeserializeObject(json);
                         if (ПакетПервый.Справки.Count > 0)
                         {
-                            if (ПакетПервый.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Заявителя)
+                            if (ПакетПервый.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя)
                             {
                                 ((JToken)deserialized).SelectToken( "Справки.[0].ТитульныйЛист.ЛичныеДанные" )
                                     ?.Replace( ((JToken)deserialized).SelectToken( "Справки.[0].ТитульныйЛист.ЛичныеДанныеЗаявителя" ) );
@@ -347,7 +346,7 @@ namespace dravatro.Controllers
                 {
                     var person1 = person;
                     var person2 = person;
-                    var isСправкаЗаявителя = person.ТитульныйЛист?.ЗаполняетсяНа == ЗаполняетсяНа.Заявителя;
+                    var isСправкаЗаявителя = person.ТитульныйЛист?.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя;
                     var (p1, p2) = CompareUtils.CreatePersonComparision(person1, person2, Program.package, Program.package, false, analyse: true, saveCmpResult: isСправкаЗаявителя);
 
                     list.Add(p1);

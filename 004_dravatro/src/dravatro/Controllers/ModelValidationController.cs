@@ -1,4 +1,3 @@
-using Norrivio.Common.Extensions;
 using Norrivio.Xsb.Model.Visitors;
 
 using Microsoft.AspNetCore.Mvc;

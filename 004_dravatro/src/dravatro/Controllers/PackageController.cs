@@ -563,7 +563,7 @@ public class PackageController : Controller
          var jPackage = (JToken)JsonConvert.DeserializeObject(packetString);
          if (Program.package.Справки.Count > 0)
          {
-            if (Program.package.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Заявитель)
+            if (Program.package.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя)
             {
                if (responseResult)
                {

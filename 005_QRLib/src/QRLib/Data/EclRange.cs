@@ -1,4 +1,4 @@
-using QRLib.Encoder;
+using Encoder;
 using System.IO;
 
 namespace QRLib.Data {

@@ -1,7 +1,7 @@
-using QRLib.Common;
-using QRLib.Contracts;
-using QRLib.Encoder;
-using QRLib.Encoder.Extension;
+using Common;
+using Contracts;
+using Encoder;
+using Encoder.Extension;
 using QRLib.Extension;
 using System;
 using System.Collections.Generic;
@@ -109,7 +109,7 @@ namespace QRLib.Data {
             var versionStr = EncodeHelper.GetCharArrayFromULongValue(Version.ToUShort(), 2);
             b.Append(versionStr[0]);
             b.Append(versionStr[1]);
-            b.Append(EncodeHelper.GetChar(QrUtils.ArcEnum[ZipType]));
+            b.Append(EncodeHelper.GetChar(BaseQrPage.ArcEnum[ZipType]));
             b.Append(EncodeHelper.GetChar(Number));
             b.Append(EncodeHelper.GetChar(Count));
             b.Append(QrCodeData.ToString());
@@ -136,8 +136,8 @@ namespace QRLib.Data {
                 byte arcIndex = EncodeHelper.GetByte(prefixInt[2]);
                 // Single throws when no compressor matches the stored index, so an unknown index
                 // fails the parse.
-                res.ZipType = QrUtils.ArcEnum.Where(item => item.Value == arcIndex).Single().Key;
-                res.ArcItem = QrUtils.ArcDict.Where(a => a.Key == res.ZipType).Single().Value;
+                res.ZipType = BaseQrPage.ArcEnum.Where(item => item.Value == arcIndex).Single().Key;
+                res.ArcItem = BaseQrPage.ArcDict.Where(a => a.Key == res.ZipType).Single().Value;
                 res.Number = EncodeHelper.GetByte(prefixInt[3]);
                 res.Count = EncodeHelper.GetByte(prefixInt[4]);
 

@@ -1,4 +1,4 @@
-using QRLib.Common;
+using Common;
 using System;
 namespace QRLib.Extension {
     public static class VersionExtension {

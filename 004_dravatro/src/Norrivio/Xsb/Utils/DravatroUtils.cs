@@ -209,7 +209,7 @@ namespace Norrivio.Xsb.Utils {
         /// </summary>
         /// <param name="entity">который нужно сохранить</param>
         /// <returns></returns>
-        internal static bool CopyFileAppendix(XsbEntity entity)
+        internal static bool CopyFileAppendix(this XsbEntity entity)
         {
             // result is never set to false, so the method always returns true or throws from the
             // file calls.
@@ -435,7 +435,7 @@ namespace Norrivio.Xsb.Utils {
             Пол? ownerGender = package.Справки[0].ТитульныйЛист.ЛичныеДанныеЗаявителя.ДокументУдостоверяющийЛичность.Пол;
 
             // Если справка супруга не создана, сообщаем об отсутствии справки
-            if (package.Справки.Count == 1 || package.Справки[1].ТитульныйЛист.ЗаполняетсяНа != ЗаполняетсяНа.Cупруга)
+            if (package.Справки.Count == 1 || package.Справки[1].ТитульныйЛист.ЗаполняетсяНа != ЗаполняетсяНа.НаСупругаИлиСупругу)
             {
                 response.code = 2;
                 // The spouse noun is picked from the applicant's gender: a female applicant has a
@@ -476,14 +476,14 @@ namespace Norrivio.Xsb.Utils {
             // Requires at least two forms with the spouse second, as checked by
             // IsPossiblyChangeOwner; otherwise col[1] throws after the collection was already
             // emptied.
-            col[1].ТитульныйЛист.ЗаполняетсяНа = ЗаполняетсяНа.Заявителя;
+            col[1].ТитульныйЛист.ЗаполняетсяНа = ЗаполняетсяНа.НаСебя;
             // The spouse's personal data object becomes the applicant data; it is reassigned, not
             // copied, so the type change below alters that same object.
             col[1].ТитульныйЛист.ЛичныеДанныеЗаявителя = col[1].ТитульныйЛист.ЛичныеДанные;
             col[1].ТитульныйЛист.ЛичныеДанныеЗаявителя.ДокументУдостоверяющийЛичность.Тип = "ПаспортЗаявителя";
             col[1].ТитульныйЛист.ЛичныеДанные = null;
 
-            col[0].ТитульныйЛист.ЗаполняетсяНа = ЗаполняетсяНа.Cупруга;
+            col[0].ТитульныйЛист.ЗаполняетсяНа = ЗаполняетсяНа.НаСупругаИлиСупругу;
             col[0].ТитульныйЛист.ЛичныеДанные = col[0].ТитульныйЛист.ЛичныеДанныеЗаявителя;
             col[0].ТитульныйЛист.ЛичныеДанные.ДокументУдостоверяющийЛичность.Тип = "Паспорт";
             col[0].ТитульныйЛист.ЛичныеДанныеЗаявителя = null;
@@ -505,7 +505,7 @@ namespace Norrivio.Xsb.Utils {
 
                 // Only the first form is checked, on every pass of the loop; an applicant form
                 // keeps just the applicant data block.
-                if (package.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Заявителя)
+                if (package.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя)
                 {
                     package.Справки[0].ТитульныйЛист.ЛичныеДанные = null;
                 }
@@ -544,7 +544,7 @@ namespace Norrivio.Xsb.Utils {
         {
             bool is_spouse_exist = false;
             // Only the second position is checked for the spouse, matching IsPossiblyChangeOwner.
-            if (packet_.Справки.Count >= 2) is_spouse_exist = packet_.Справки[1].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Cупруга;
+            if (packet_.Справки.Count >= 2) is_spouse_exist = packet_.Справки[1].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСупругаИлиСупругу;
             return is_spouse_exist;
         }
 
@@ -600,7 +600,7 @@ namespace Norrivio.Xsb.Utils {
         {
             // The applicant's data lives in ЛичныеДанныеЗаявителя, other family members' in
             // ЛичныеДанные; a null person gives null.
-            var docData = person?.ТитульныйЛист?.ЗаполняетсяНа == ЗаполняетсяНа.Заявителя ? person.ТитульныйЛист.ЛичныеДанныеЗаявителя : person?.ТитульныйЛист?.ЛичныеДанные;
+            var docData = person?.ТитульныйЛист?.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя ? person.ТитульныйЛист.ЛичныеДанныеЗаявителя : person?.ТитульныйЛист?.ЛичныеДанные;
             if (docData == null || 
                 docData.ДокументУдостоверяющийЛичность == null ||
                 !docData.ДокументУдостоверяющийЛичность.Пол.HasValue)
@@ -629,15 +629,15 @@ namespace Norrivio.Xsb.Utils {
             {
                 switch (person?.ТитульныйЛист?.ЗаполняетсяНа)
                 {
-                    case ЗаполняетсяНа.Заявителя:
+                    case ЗаполняетсяНа.НаСебя:
                         role = "заявитель";
                         break;
-                    case ЗаполняетсяНа.Cупруга:
+                    case ЗаполняетсяНа.НаСупругаИлиСупругу:
                         // An unknown gender falls through to the female noun for both spouse and
                         // child.
                         role = gender == Пол.Мужской ? "супруг" : "супруга";
                         break;
-                    case ЗаполняетсяНа.Ребенка:
+                    case ЗаполняетсяНа.НаНесовершеннолетнегоРебенка:
                         role = gender == Пол.Мужской ? "сын" : "дочь";
                         break;
                 }
@@ -655,7 +655,7 @@ namespace Norrivio.Xsb.Utils {
             // Checks run in order and the first match wins: applicant forms are never moved, then
             // a spouse is refused if the recipient already has one or one was already taken from
             // this donor.
-            if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Заявителя)
+            if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя)
             {
                 result.transferred = false;
                 (result.fio, result.role) = GetPersonFioAndRole(personIn);
@@ -664,7 +664,7 @@ namespace Norrivio.Xsb.Utils {
                 return result;
             }
 
-            if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Cупруга && spousePerson != null)
+            if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСупругаИлиСупругу && spousePerson != null)
             {
                 result.transferred = false;
                 (result.fio, result.role) = GetPersonFioAndRole(personIn);
@@ -673,7 +673,7 @@ namespace Norrivio.Xsb.Utils {
                 return result;
             }
 
-            if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Cупруга && newSpouseAdded)
+            if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСупругаИлиСупругу && newSpouseAdded)
             {
                 result.transferred = false;
                 (result.fio, result.role) = GetPersonFioAndRole(personIn);
@@ -682,7 +682,7 @@ namespace Norrivio.Xsb.Utils {
                 return result;
             }
 
-			if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Cупруга) {
+			if (personIn.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСупругаИлиСупругу) {
                 var tmp = GetPersonGender(personIn);
                 // A spouse with the same gender as the applicant is refused; if either gender is
                 // unknown the spouse is accepted.
@@ -744,12 +744,12 @@ namespace Norrivio.Xsb.Utils {
                 return response;
             }
 
-            Справка mainPersonPackage = GetPersonByRole(package, ЗаполняетсяНа.Заявителя);
-            Справка spousePersonPackage = GetPersonByRole(package, ЗаполняетсяНа.Cупруга);
+            Справка mainPersonPackage = GetPersonByRole(package, ЗаполняетсяНа.НаСебя);
+            Справка spousePersonPackage = GetPersonByRole(package, ЗаполняетсяНа.НаСупругаИлиСупругу);
             Пол? mainPersonPackageGender = GetPersonGender(mainPersonPackage);
             Пол? spousePersonPackageGender = GetPersonGender(spousePersonPackage);
 
-            Справка spousePersonPackageIn = GetPersonByRole(packageIn, ЗаполняетсяНа.Cупруга);
+            Справка spousePersonPackageIn = GetPersonByRole(packageIn, ЗаполняетсяНа.НаСупругаИлиСупругу);
             Пол? spousePackageInGender = GetPersonGender(spousePersonPackageIn);
 
             // True when the recipient has no spouse and the donor has one of the opposite gender
@@ -763,7 +763,7 @@ namespace Norrivio.Xsb.Utils {
             {
                 // Children are set aside, and every child is linked to the recipient applicant's
                 // data before the list is rebuilt.
-                if (spravka.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Ребенка)
+                if (spravka.ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаНесовершеннолетнегоРебенка)
                 {
                     spravka.ТитульныйЛист.ЛичныеДанныеЗаявителя = mainPersonPackage?.ТитульныйЛист?.ЛичныеДанныеЗаявителя;
                     spousesList.Add(spravka);
@@ -915,11 +915,11 @@ namespace Norrivio.Xsb.Utils {
             }
             if (node.ChildrenNodes.Count > 0) 
             {
-                xsbEntity.XsbEntityType = XsbObjectTypes.Collection;
+                xsbEntity.XsbEntityType = XsbObjectTypes.XsbObject;
             }
             else
             {
-                xsbEntity.XsbEntityType = XsbObjectTypes.Item;
+                xsbEntity.XsbEntityType = XsbObjectTypes.XsbElement;
             }
 
             foreach (Node child in node.ChildrenNodes)
@@ -986,7 +986,7 @@ namespace Norrivio.Xsb.Utils {
             GetValueResult(xsbEntity, "path=", ref list, allrecord);
         }
 
-        internal static void SetOperation(XsbEntity xsbEntity, OperationType operationType)
+        internal static void SetOperation(this XsbEntity xsbEntity, OperationType operationType)
         {
             // Recursion stops at any entity without an "operation" attribute, so its children keep
             // their values.

@@ -10,6 +10,14 @@ namespace Norrivio.Xsb.Utils
         /// </summary>
         NEW,
         /// <summary>
+        /// Добавление: то же, что NEW (0).
+        /// </summary>
+        ADD = NEW,
+        /// <summary>
+        /// Операция по умолчанию: то же, что NEW (0).
+        /// </summary>
+        DEFAULT = NEW,
+        /// <summary>
         /// NEW is implicitly 0, so the values run 0, 1, 2 with gaps before 99 and 100.
         /// </summary>
         CHANGE = 1,

@@ -16,8 +16,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Primitives;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Fenvovia.Reporting.Core;
-using Fenvovia.Reporting.ImageSharp;
 
 namespace Norrivio.Xsb.Utils
 {
@@ -458,7 +456,7 @@ namespace Norrivio.Xsb.Utils
 			object packageAsJson = JsonConvert.DeserializeObject(JsonConvert.SerializeObject(package, Newtonsoft.Json.Formatting.Indented).Replace("0001-01-01T00:00:00", ""));
 			// When the declaration is filled in by the applicant, the applicant's personal data
 			// takes the place of ЛичныеДанные in the first справка.
-			if (package.Справки.Count > 0 && package.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.Заявителем)
+			if (package.Справки.Count > 0 && package.Справки[0].ТитульныйЛист.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя)
 			{
 				((JToken)packageAsJson).SelectToken("Справки.[0].ТитульныйЛист.ЛичныеДанные")?.Replace(((JToken)packageAsJson).SelectToken("Справки.[0].ТитульныйЛист.ЛичныеДанныеЗаявителя"));
 			}

@@ -1,4 +1,3 @@
-using Microsoft.AspNetCore.SpaServices.StaticFiles.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.IO;

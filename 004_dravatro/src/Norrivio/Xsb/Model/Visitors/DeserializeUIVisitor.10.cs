@@ -4,9 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
 using Norrivio.Xsb.Internal.Model;
 using System.Collections.ObjectModel;
-using Norrivio.Xsb.ImportUnicode;
 using Norrivio.Xsb.Utils;
-using static Norrivio.Xsb.Utils.Constants;
 using static Norrivio.Xsb.Internal.Model.XsbObjectExt;
 using Norrivio.Xsb.UtilsImport.Sys;
 
@@ -314,7 +312,7 @@ namespace Norrivio.Xsb.Model.Visitors
         /// </summary>
         private СубъектПрава ConvertСубъектПрава(XsbEntity element)
         {
-            var type = element.Items.FirstOrDefault(el => el.Name == nameof(Субъект.Type))?.Value ?? "";
+            var type = element.Items.FirstOrDefault(el => el.Name == "Type")?.Value ?? "";
             return ReadComplexObjectFromFactoryMethod<СубъектПрава>(new Dictionary<string, Func<СубъектПрава>>()
             {
                 {"ФизическоеЛицо", () => new ФизическоеЛицо()},

@@ -69,7 +69,7 @@ namespace Norrivio.Xsb.Model.Visitors
                             // This branch sees ЗаполняетсяНа only if that entry was handled before
                             // ЛичныеДанные. Index 0 filled for oneself goes to the applicant's
                             // data; everything else goes to ЛичныеДанные.
-                            if(index == 0 && titul.ЗаполняетсяНа == ЗаполняетсяНа.Собой)
+                            if(index == 0 && titul.ЗаполняетсяНа == ЗаполняетсяНа.НаСебя)
                                 titul.ЛичныеДанныеЗаявителя = ReadAttributeAsComplexChild2<ЛичныеДанные>(entity, "ЛичныеДанные", titul.ЛичныеДанныеЗаявителя); // для титула с номером 0 справка всегда от своего имени, иначе это данные о супруге(е)
                             else
                                 titul.ЛичныеДанные = ReadAttributeAsComplexChild2<ЛичныеДанные>(entity, "ЛичныеДанные", titul.ЛичныеДанные);

@@ -49,7 +49,7 @@ internal partial class DeserializeUIVisitor
                             entity.Items.Add(att);
                         }
                     }
-                    WriteAttributes(new()
+                    WriteAttributes(new Dictionary<string, Action<XsbEntity>>()
                     {
                         ["Тип"] = attribute => attribute.Value = item.ДокументУдостоверяющийЛичность.Тип,
                         ["ОрганВыдавшийДокумент"] = attribute => attribute.Value = item.ДокументУдостоверяющийЛичность.ОрганВыдавшийДокумент,
@@ -96,11 +96,11 @@ internal partial class DeserializeUIVisitor
 
             // This runs whether or not the type changed, reading the entity into the current
             // document object with a nested visitor that shares this packet and index.
-            item.ДокументУдостоверяющийЛичность.Accept(new DeserializeUIVisitor(entity, _packet, _indexСправка));
+            item.ДокументУдостоверяющийЛичность.Accept(new DeserializeUIVisitor(entity, _packet, _indexСправка), null);
         }
 
         // Each key names a form attribute and its handler copies that attribute into the item.
-        WriteAttributes(new()
+        ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
         {
              ["СНИЛС"] = entity => item.СНИЛС = entity.ConvertToString(),
              ["Регистрация"] = entity => item.Регистрация = ReadAttributeAsComplexChild2<Адрес>(entity, "Регистрация", item.Регистрация)!,

@@ -24,7 +24,7 @@ namespace Norrivio.Xsb.Model.Visitors
 			ParsingObject = parent;
 			// Ownership goes through ConvertСобственность together with the current value, so
 			// existing ownership data is passed in and not rebuilt from nothing.
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
 				{ "ИнаяКатегорияДохода", (XsbEntity entity) => { item.ИнаяКатегорияДохода = entity.ConvertToString(); } },
@@ -37,7 +37,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходПолученныйОтПродажиЦенныхБумаг item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
 				{ "НаименованиеОрганизации", (XsbEntity entity) => { item.НаименованиеОрганизации = entity.ConvertToString(); } },
@@ -56,7 +56,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходОтВкладовВБанкахИИныхКредитныхОрганизациях item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } }
 			});
@@ -67,7 +67,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходОтИнойТворческойДеятельности item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } }
 			});
@@ -78,7 +78,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходОтПедагогическойИНаучнойДеятельности item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{"ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); }}
 			});
@@ -89,7 +89,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходОтЦенныхБумагИДолейУчастияВКоммерческихОрганизациях item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } }
 			});
@@ -100,7 +100,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходПоОсновномуМестуРаботы item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } }
 			});
@@ -111,7 +111,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходИной item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } }
 			});
@@ -122,7 +122,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходПолученныйОтПродажиИмущества item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
 				{ "НаименованиеИмущества", (XsbEntity entity) => { item.НаименованиеИмущества = entity.ConvertToString(); } },
@@ -139,7 +139,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходПолученныйОтПродажиЦифровыхФинансовыхАктивов item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
 				{ "НаименованиеЦифровогоФинансовогоАктиваИлиЦифровогоПрава", (XsbEntity entity) => { ((ДоходПолученныйОтПродажиЦифровыхФинансовыхАктивовЦифровыхПрав)item).НаименованиеЦифровогоФинансовогоАктиваИлиЦифровогоПрава = entity.ConvertToString(); } },
@@ -161,7 +161,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходПолученныйОтПродажиЦифровыхПрав item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
 				{ "НаименованиеЦифровогоФинансовогоАктиваИлиЦифровогоПрава", (XsbEntity entity) => { ((ДоходПолученныйОтПродажиЦифровыхФинансовыхАктивовЦифровыхПрав)item).НаименованиеЦифровогоФинансовогоАктиваИлиЦифровогоПрава = entity.ConvertToString(); } },
@@ -183,7 +183,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходПолученныйОтПродажиУтилитарныхЦифровыхПрав item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
 				{ "УникальноеУсловноеОбозначение", (XsbEntity entity) => { item.УникальноеУсловноеОбозначение = entity.ConvertToString(); } },
@@ -199,7 +199,7 @@ namespace Norrivio.Xsb.Model.Visitors
 		public object Visit(ДоходПолученныйОтПродажиЦифровойВалюты item, object arg)
 		{
 			ReadCommonAttributes(item);
-			ReadAttributes(new()
+			ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
 			{
 				{ "ВеличинаДохода", (XsbEntity entity) => { item.ВеличинаДохода = entity.ConvertToDecimal(); } },
 				{ "ВидЦифровойВалюты", (XsbEntity entity) => { item.ВидЦифровойВалюты = entity.ConvertToString(); } },

@@ -1,5 +1,4 @@
 using Norrivio.Xsb.Internal.Model;
-using Norrivio.Xsb.Internal.Model.WordToXsb;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,7 +33,7 @@ namespace Norrivio.Xsb.Model.Visitors
                 { "УсловиеОбязательства", entity => item.УсловиеОбязательства = entity.ConvertToString() },
                 { "ФИО", entity=> item.ФИО = entity.ConvertToString()},
                 {"ДатаРождения", entity => item.ДатаРождения = entity.ConvertToDateTime()},
-                { "Адрес", entity => item.Адрес = ReadAttributeAsComplexChild(entity, "Адрес", item.Адрес)},
+                { "Адрес", entity => item.Адрес = ReadAttributeAsComplexChild2(entity, "Адрес", item.Адрес)},
                 { "ИНН", entity=>  item.ИНН = entity.ConvertToString()},
                 {"ОГРН", entity => item.ОГРН = entity.ConvertToString() },
                 {ЮрЛицо, entity=>  item.ЮрЛицо = entity.ConvertToString()},
@@ -231,12 +230,12 @@ namespace Norrivio.Xsb.Model.Visitors
                 { "ЦифровыеУтилитарныеПрава", entity=> ConvertЦифровыеУтилитарныеПрава(item.ЦифровыеУтилитарныеПрава, entity, "ЦифровыеУтилитарныеПрава")},
                 {"ЦифроваяВалюта", entity => ConvertЦифровыеВалюты(item.ЦифроваяВалюта, entity, "ЦифроваяВалюта") },
                 {"Счета", entity=> ConvertСчета(item.Счета, entity, "Счета")},
-                {"Акции", entity=> ReadAttributeAsChildrenCollection<УчастиеВКоммерческихОрганизацияхИФондах>(item.Акции, entity, "Акции")},
-                {"ЦенныеБумаги", entity=>ReadAttributeAsChildrenCollection<ЦеннаяБумага>(item.ЦенныеБумаги, entity, "ЦенныеБумаги")},
-                {"Пользование", entity=>ReadAttributeAsChildrenCollection<Пользование>(item.Пользование, entity, "Пользование")},
-                {"СрочныеОбязательства", entity =>ReadAttributeAsChildrenCollection<СрочноеОбязательство>(item.СрочныеОбязательства, entity, "СрочныеОбязательства")},
+                {"Акции", entity=> ReadAttributeAsChildrenCollection1<УчастиеВКоммерческихОрганизацияхИФондах>(item.Акции, entity, "Акции")},
+                {"ЦенныеБумаги", entity=>ReadAttributeAsChildrenCollection1<ЦеннаяБумага>(item.ЦенныеБумаги, entity, "ЦенныеБумаги")},
+                {"Пользование", entity=>ReadAttributeAsChildrenCollection1<Пользование>(item.Пользование, entity, "Пользование")},
+                {"СрочныеОбязательства", entity =>ReadAttributeAsChildrenCollection1<СрочноеОбязательство>(item.СрочныеОбязательства, entity, "СрочныеОбязательства")},
                 {"Подарки", entity => ConvertПодарки(item.Подарки, entity, "Подарки")},
-                {"Приложения", entity=> ReadAttributeAsChildrenCollection<Приложение>(item.Приложения, entity, "Приложения")},
+                {"Приложения", entity=> ReadAttributeAsChildrenCollection1<Приложение>(item.Приложения, entity, "Приложения")},
 
                 {nameof(item.АкцииCollectionObj), entity=> SetBaseModel(item.АкцииCollectionObj, entity)},
                 {nameof(item.ДоходыCollectionObj), entity=> SetBaseModel(item.ДоходыCollectionObj, entity)},
@@ -271,7 +270,7 @@ namespace Norrivio.Xsb.Model.Visitors
             // Справка visitor is the one that uses arg for the title page.
             ReadAttributes(new Dictionary<string, Action<XsbEntity>>()
             {
-                {"Справки", entity => ReadAttributeAsChildrenCollection<Справка>(item.Справки, entity, "Справки")}
+                {"Справки", entity => ReadAttributeAsChildrenCollection2<Справка>(item.Справки, entity, "Справки")}
             });
 
             return item;
@@ -298,7 +297,7 @@ namespace Norrivio.Xsb.Model.Visitors
                 {nameof(Адрес.Строение), entity => item.Строение = entity.ConvertToString() },
                 {nameof(Адрес.Квартира), entity => item.Квартира = entity.ConvertToString() },
                 {nameof(Адрес.ДополнительнаяИнформация), entity => item.ДополнительнаяИнформация = entity.ConvertToString()},
-                { "Кладр", entity=> item.Кладр = ReadAttributeAsComplexChild( entity, "Кладр", item.Кладр) }
+                { "Кладр", entity=> item.Кладр = ReadAttributeAsComplexChild2(entity, "Кладр", item.Кладр) }
             });
             return item;
         }

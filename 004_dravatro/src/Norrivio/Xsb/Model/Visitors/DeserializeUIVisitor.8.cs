@@ -39,7 +39,7 @@ namespace Norrivio.Xsb.Model.Visitors
             {
                 {nameof(Приложение.Наименование), (entity) => item.Наименование = entity.ConvertToString()},
                 {nameof(Приложение.ИмяФайла), (entity) => item.ИмяФайла = entity.ConvertToString()},
-                {nameof(Приложение.ПутьКФайлу), (entity) => entity.CopyFileAppendix()},
+                {"ПутьКФайлу", (entity) => entity.CopyFileAppendix()},
                 {nameof(Приложение.КоличествоЛистов), (entity) => item.КоличествоЛистов = entity.ConvertToUint()},
                 {nameof(Приложение.Счет), (entity) => item.Счет = entity.ConvertToString()}
             });
@@ -153,16 +153,16 @@ namespace Norrivio.Xsb.Model.Visitors
         {
             // Both a null element and a missing ВидАктива field end in the exception below, and so
             // does an unknown value.
-            var elementAttribute = element?.Items.FirstOrDefault(p => p.Name == nameof(РасходНаПриобретениеЦенныхБумаг.ВидАктива));
+            var elementAttribute = element?.Items.FirstOrDefault(p => p.Name == "ВидАктива");
 
             switch (elementAttribute?.Value)
             {
-                case nameof(Инвестиции.ЦеннаяБумага):
+                case "ЦеннаяБумага":
                     return new ЦеннаяБумага();
-                case nameof(Инвестиции.УчастиеВКоммерческихОрганизацияхИФондах):
+                case "УчастиеВКоммерческихОрганизацияхИФондах":
                     return new УчастиеВКоммерческихОрганизацияхИФондах();
                 default:
-                    throw new XsbParserException($"{nameof(РасходНаПриобретениеЦенныхБумаг)} не содержит поля {nameof(РасходНаПриобретениеЦенныхБумаг.ВидАктива)}");
+                    throw new XsbParserException($"{nameof(РасходНаПриобретениеЦенныхБумаг)} не содержит поля ВидАктива");
             }
         }
 
@@ -170,7 +170,7 @@ namespace Norrivio.Xsb.Model.Visitors
         {
             // Unlike DefineActiveKind, a missing type field here does not throw; it falls back to
             // ИноеНедвижимоеИмущество.
-            var elementAttribute = element.Items.FirstOrDefault(p => p.Name == nameof(Справка.РеквизитыНедвижимогоИмущества.НеДвижимоеИмущество.ВидНедвижимогоИмущества));
+            var elementAttribute = element.Items.FirstOrDefault(p => p.Name == "ВидНедвижимогоИмущества");
             if (elementAttribute == null)
                 return new ИноеНедвижимоеИмущество();
 
@@ -192,8 +192,8 @@ namespace Norrivio.Xsb.Model.Visitors
                 nameof(ЖилойДомИлиДача) => new ЖилойДомИлиДача(),
                 nameof(ЗемельныйУчасток) => new ЗемельныйУчасток(),
                 nameof(Квартира) => new Квартира(),
-                nameof(ИноеНедвижимоеИмущество.Иное) => new ИноеНедвижимоеИмущество(),
-                nameof(ИноеНедвижимоеИмущество.НедвижимоеИмущество) => new ИноеНедвижимоеИмущество(),
+                "Иное" => new ИноеНедвижимоеИмущество(),
+                "НедвижимоеИмущество" => new ИноеНедвижимоеИмущество(),
                 _ => new ИноеНедвижимоеИмущество(),
             };
         }

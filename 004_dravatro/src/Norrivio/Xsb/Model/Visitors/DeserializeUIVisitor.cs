@@ -87,58 +87,12 @@ namespace Norrivio.Xsb.Model.Visitors
             return item;
         }
 
+        /// <summary>
+        /// The current-model reading lives in VisitЛичныеДанные (DeserializeUIVisitor.12.cs).
+        /// </summary>
         public object Visit(ЛичныеДанные item, object arg)
         {
-            ReadCommonAttributes(item); 
-
-            ReadAttributes(new Dictionary<string, Action<XsbEntity>>
-            {
-                {
-                    "СНИЛС", entity =>
-                        {
-                            // The entity passed to this handler is not read; the SNILS field is
-                            // always replaced by a fresh absence-of-SNILS record filled from
-                            // ParsingObject through this visitor.
-                            var СведенияОбОтсутствииСНИЛС = new СведенияОбОтсутствииСНИЛС();
-                            _ = СведенияОбОтсутствииСНИЛС.Accept(this);
-                            item.СНИЛС = СведенияОбОтсутствииСНИЛС;
-                        }
-                },
-                {
-                    "Регистрация", entity =>
-                        {
-                            var МестоРегистрации = new МестоРегистрации();
-                            // Accept on a new МестоРегистрации yields a plain AdrStru; only its
-                            // АдресПолный is kept, and it is copied back onto the typed
-                            // registration object before that object replaces the interim value.
-                            item.Регистрация = (AdrStru)МестоРегистрации.Accept(this);
-                            // The null-conditional guards against Accept returning null; in that
-                            // case the full address stays null rather than throwing.
-                            МестоРегистрации.АдресПолный = item.Регистрация?.АдресПолный;
-                            item.Регистрация = МестоРегистрации;
-
-                        }
-                },
-                {
-                    "ФактическоеПроживание", entity =>
-                        {
-                            var ФактическоеМестоПроживания = new ФактическоеМестоПроживания();
-                            // Same two-step rebuild as registration: the interim AdrStru supplies
-                            // АдресПолный, then the typed ФактическоеМестоПроживания object takes
-                            // its place on the item.
-                            item.ФактическоеПроживание = (AdrStru)ФактическоеМестоПроживания.Accept(this);
-                            ФактическоеМестоПроживания.АдресПолный = item.ФактическоеПроживание?.АдресПолный;
-                            item.ФактическоеПроживание = ФактическоеМестоПроживания;
-                        }
-                },
-                {
-                    "МестоРаботы", entity => item.МестоРаботы = entity.ConvertToString()
-                },
-                {
-                    "ДокументУдостоверяющийЛичность", entity => item.ДокументУдостоверяющийЛичность = (Документ)entity.Accept(this)
-                }
-            });
-
+            VisitЛичныеДанные(item, arg);
             return item;
         }
 
