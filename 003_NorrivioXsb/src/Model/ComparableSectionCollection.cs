@@ -7,7 +7,7 @@ namespace Norrivio.Xsb.Model;
 /// A section list that can also show the differences against another statement's copy of the same
 /// section.
 /// </summary>
-public class ComparableSectionCollection<T> : SectionCollection<T>, IComparableSection<T>
+public class ComparableSectionCollection<T> : SectionCollection<T>, IComparableSection<T>, IComparableSection
 {
     private ICompareStrategy<T>? _compareStrategy;
 
