@@ -64,25 +64,37 @@ public class PackageFormatTests : IDisposable
     }
 
     [Fact]
+    public void OldFileWithoutVersion_GetsVersion10AndAccountsFlag()
+    {
+        var package = TestPackage.Full();
+        package.Версия = null;
+        File.WriteAllText(File_("old.xsb"), package.GetXmlOld().ToString());
+
+        var loaded = XsbUtils.LoadPackageFromFile(File_("old.xsb"));
+
+        Assert.Equal("1.0", loaded.Версия);
+        Assert.True(loaded.Справки[0].СчетаCollectionObj.СуммаНеПревышаетОбщийДоход);
+    }
+
+    [Fact]
     public void Reviews_SavedWithPackage_AttachToTheirNodes()
     {
         var package = TestPackage.Full();
-        var income = package.Справки[0].Доходы[0];
-        income.reviews = new() { new Рецензия { guid = Guid.NewGuid(), Содержание = "уточнить доход", Автор = "А" } };
+        package.Справки[0].Доходы[0].reviews = new() { new Рецензия { guid = Guid.NewGuid(), Содержание = "уточнить доход" } };
         package.reviews = new() { new Рецензия { guid = Guid.NewGuid(), Содержание = "пакет" } };
         var path = File_("r.xsb");
 
         XsbUtils.SaveZipPackageToFile(path, package.Версия, package.Программа, package, Utils.SavePacketToReviews(package));
-        var loaded = XsbUtils.LoadPackageFromFile(path);
-        var reviews = XsbUtils.LoadReviewsFromFile(path);
-        reviews.Список.Add(new Рецензия { guid = Guid.NewGuid(), ЭлементПакетаId = "нет-такого" });
-        var counts = XsbUtils.LoadReviewsToPacket(reviews, loaded);
+        var zip = XsbUtils.LoadZipPackageFromFile(path);
+        var loaded = XsbUtils.LoadPackageFromZipPackage(zip);
+        var counts = XsbUtils.LoadReviewsToPacket(XsbUtils.LoadReviewFromZipPackage(zip), loaded);
 
+        Assert.Equal((2, 2, 0, 0), (counts.Total, counts.Load, counts.Duplicate, counts.BadLink));
         Assert.Equal("уточнить доход", Assert.Single(loaded.Справки[0].Доходы[0].reviews).Содержание);
         Assert.Equal(loaded.Справки[0].guid, loaded.Справки[0].Доходы[0].reviews[0].СправкаGuid);
         Assert.Equal("пакет", Assert.Single(loaded.reviews).Содержание);
-        Assert.Equal((3, 2, 0), (counts.Total, counts.Load, counts.Duplicate));
-        Assert.Equal(2, counts.BadLink); // рецензия пакета не отмечается Check и тоже считается
+        var missing = new Рецензии { Список = new() { new Рецензия { guid = Guid.NewGuid(), ЭлементПакетаId = "нет-такого" } } };
+        Assert.Equal(1, XsbUtils.LoadReviewsToPacket(missing, loaded).BadLink);
     }
 
     private static List<string> Leaves(Norrivio.Xsb.Internal.Model.TreeElement e, string path = "") =>

@@ -640,6 +640,7 @@ namespace Norrivio.Xsb.Utils
             {
                 if (String.IsNullOrEmpty(reviewsToCopy.Список[i].ЭлементПакетаId))
                 {
+                    reviewsToCopy.Список[i].Check = true;
                     package.reviews ??= new ObservableCollection<Рецензия>();
                     if (package.reviews.Where(r => r.guid == reviewsToCopy.Список[i].guid).FirstOrDefault() == null)
                     {
@@ -711,7 +712,7 @@ namespace Norrivio.Xsb.Utils
 
             entity.Accept(childVisitor, null);
 
-            // Package-level reviews never set Check, so they are also counted in BadLink.
+            // Reviews that found no element to attach to are counted as bad links.
             loadReviews.BadLink = reviewsToCopy.Список.Where(r => r.Check == false).ToList().Count;
 
             return loadReviews;
