@@ -171,7 +171,7 @@ namespace dravatro.Controllers
         /// </summary>
         private void GetDc(bool printAddress)
         {
-            if (DravatroUtils.CheckIfPreparePacketIsRequired(Program.package))
+            if (Norrivio.Xsb.Utils.Utils.CheckIfPreparePacketIsRequired(Program.package))
             {
                 DravatroUtils.PreparePacket(Program.package);
             }
