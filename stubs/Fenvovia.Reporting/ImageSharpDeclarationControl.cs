@@ -1,9 +1,10 @@
 // Stand-in for the page renderer Fenvovia.Reporting (not in this repository). It lays out no form
 // text: for the selected declaration it renders plain A4 PNG pages (150 dpi), a title page and one
-// page for each section that has entries. Each page carries the codes the project's own code
-// computes: the four EAN-13 codes of 001 EAN13Utils.Get4Codes along the top and the QR codes of
-// 005 along the bottom (FirstPageQrCodes of XsbUtils.SerializeForFirstPageQR on the title page,
-// OtherPageQrCodes of XsbUtils.SerializeForQR of the section on the others).
+// page for each section of the form that has entries (attachments are files, not a form section).
+// Each page carries the codes the project's own code computes: the four EAN-13 codes of 001
+// EAN13Utils.Get4Codes along the top and the QR codes of 005 along the bottom (FirstPageQrCodes of
+// XsbUtils.SerializeForFirstPageQR on the title page, OtherPageQrCodes of XsbUtils.SerializeForQR
+// of the section on the others).
 using EAN13Lib;
 using EAN13Lib.Data;
 using Norrivio.Xsb.Model;
@@ -83,7 +84,9 @@ namespace Fenvovia.Reporting
         {
             var declaration = _package.Справки[SelectedDeclarationIndex];
             var titlePage = declaration.ТитульныйЛист;
+            // Приложения - файлы, а не раздел бланка (как и в ВсеРазделы); номер 1000 не помещается в коды.
             var sections = declaration.Sections.Where(s => s.SectionNumber != SectionNumbers.Title && s.SectionNumber != SectionNumbers.AllSections
+                                                         && s.SectionNumber != SectionNumbers.Appendix
                                                          && s is System.Collections.ICollection items && items.Count > 0).ToList();
             var pageCount = (ushort)(sections.Count + 1);
             try

@@ -88,9 +88,11 @@ public sealed class HostFixture : IDisposable
 
     private static string FindRoot()
     {
-        var dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(dir.FullName, "dravatro.sln"))) dir = dir.Parent!;
-        return dir.FullName;
+        // The test output lies in the checkout, unless it was built elsewhere: then the working folder does.
+        foreach (var start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                if (File.Exists(Path.Combine(dir.FullName, "dravatro.sln"))) return dir.FullName;
+        throw new DirectoryNotFoundException("dravatro.sln");
     }
 }
 

@@ -53,7 +53,9 @@ namespace dravatro
 
             // Null properties are left out of JSON responses, so the client sees them as absent
             // rather than as null.
-            services.AddControllers().AddNewtonsoftJson(options =>
+            // Strings left out of a query or body stay null instead of failing validation (the code
+            // checks them itself, e.g. an optional {nameFilter?} or static-file without a name).
+            services.AddControllers(options => options.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true).AddNewtonsoftJson(options =>
             {
                 options.SerializerSettings.NullValueHandling = NullValueHandling.Ignore;
             });

@@ -93,7 +93,7 @@ namespace dravatro.Controllers
                 }
             }
 
-            object txt = Norrivio.Xsb.Utils.JsonUtils.GetPackageFormat(JsonConvert.SerializeObject(compareResult));
+            object txt = Norrivio.Xsb.Utils.JsonUtils.GetPackageFormat(JToken.Parse(JsonConvert.SerializeObject(compareResult)));
 
             _logger.LogInformation("result:" + Environment.NewLine + txt.ToString());
 

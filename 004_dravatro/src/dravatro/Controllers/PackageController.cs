@@ -523,7 +523,7 @@ public class PackageController : Controller
                Program.package = XsbUtils.LoadPackageFromZipPackage(zip);
                Program.package.Версия = Program.packageVersion;
                Program.package.Программа = Program.appVersion;
-               XsbUtils.LoadReviewsToPacket(XsbUtils.LoadReviewFromZipPackage(zip), Program.package);
+               Program.loadReviews = XsbUtils.LoadReviewsToPacket(XsbUtils.LoadReviewFromZipPackage(zip), Program.package);
                Norrivio.Xsb.Utils.Utils.ValidatePackageIds(Program.package);
                if (DravatroUtils.IsTemporalFile(DravatroUtils.packetPath))
                {

@@ -190,8 +190,6 @@ namespace Norrivio.Xsb.Utils {
         {
 
             reviewsPath = path;
-            // reviewsPath gets ".xsbr" appended, but the archive below is written to the
-            // unmodified path argument.
             if (!reviewsPath.Contains(extXsbr))
             {
                 reviewsPath += extXsbr;
@@ -200,7 +198,7 @@ namespace Norrivio.Xsb.Utils {
             Utils.ValidatePackageIds(package);
             Рецензии reviews = Utils.SavePacketToReviews(package);
             // Passing null for the package writes an archive holding only the reviews.
-            XsbUtils.SaveZipPackageToFile(path, package.Версия, package.Программа, null, reviews);
+            XsbUtils.SaveZipPackageToFile(reviewsPath, package.Версия, package.Программа, null, reviews);
 
         }
 

@@ -215,16 +215,12 @@ namespace Norrivio.Xsb.Model.Visitors
         }
 
 
-        /// <summary>
-        /// Flat sale. Two of its keys write to the same Пояснения property. Actions run in the
-        /// order ReadAttributes invokes them, so whichever runs last decides the stored text.
-        /// </summary>
         public object Visit(Norrivio.Xsb.Model.ДоходПолученныйОтПродажиКвартиры item, object arg)
         {
             ReadCommonAttributes(item);
             ReadAttributes(new Dictionary<string, Action<Norrivio.Xsb.Internal.Model.XsbEntity>>{
             {"ВеличинаДохода", entity => item.ВеличинаДохода = entity.ConvertToDecimal()},
-            {"НаименованиеНедвижимогоИмущества", entity => item.Пояснения = entity.ConvertToString()},
+            {"НаименованиеНедвижимогоИмущества", entity => item.НаименованиеНедвижимогоИмущества = entity.ConvertToString()},
             {"МестонахождениеИмущества", entity => item.МестонахождениеИмущества = ReadAttributeAsComplexChild2<Norrivio.Xsb.Model.Адрес>(entity, "МестонахождениеИмущества", item.МестонахождениеИмущества)},
             {"Собственность", entity => item.Собственность = ConvertСобственность(entity, item.Собственность)},
             {"Площадь", entity => item.Площадь = entity.ConvertToDecimal()},
