@@ -470,7 +470,7 @@ namespace dravatro.Controllers
                     return Content("Выполнение печати.");
                 default:
                     _logger.LogError(string.Format($"Нет такой операции. операция: {parameters.OperationType}."));
-                    Semaphore.Release();
+                    // An unknown operation returns without releasing the semaphore.
                     return Content($"{0}");
             }
         }
