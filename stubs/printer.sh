@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Stand-in for the printer: no code of its own. It sets up CUPS with its PDF printer (see
-# shared printing.md): installs the Debian packages when missing, starts cupsd without systemd
+# the README): installs the Debian packages when missing, starts cupsd without systemd
 # (its PID kept in a file) and makes the default queue "PDF", which writes each job as a PDF
 # into the output folder. Running it again changes nothing that is already in place.
 # Usage: printer.sh [OUT]   (as root)

@@ -1,5 +1,5 @@
 // Stand-in for the Electron host, which cannot be installed here. It speaks to the back end the
-// socket.io protocol that ElectronNET.API 13.5.1 uses (shared electron-protocol.md), shows no
+// socket.io protocol that ElectronNET.API 13.5.1 uses (see the README), shows no
 // window, and answers every call the program makes, printing one line per call on stdout.
 //
 //   node main.js [--app=FOLDER_OR_DLL] [program switches, e.g. --filename=PATH]

@@ -36,7 +36,7 @@ public class AddressDatabaseTests : IClassFixture<AddressDbFixture>
     [Fact]
     public void RegionsAreSortedByTypeAndFilteredByPrefix()
     {
-        Assert.Equal(new[] { "Республика Татарстан (Татарстан)", "Московская область", "Тульская область" },
+        Assert.Equal(new[] { "Республика Татарстан", "Московская область", "Тульская область" },
             db.GetDropdownListOfRegions().Select(r => r.label));
         Assert.Equal(71, Assert.Single(db.GetDropdownListOfRegions("тул")).value.ObjectId);
     }
@@ -59,7 +59,7 @@ public class AddressDatabaseTests : IClassFixture<AddressDbFixture>
 
         var kazan = Assert.Single(db.GetDropdownListOfTowns(0, 0, "Казан"));
         Assert.Equal(1600001, kazan.value.ObjectId);
-        Assert.Equal("Республика Татарстан (Татарстан)", kazan.value.PrntStr);
+        Assert.Equal("Республика Татарстан", kazan.value.PrntStr);
     }
 
     [Fact]

@@ -23,9 +23,8 @@ public class LookupTests(HostFixture host)
     [Fact]
     public async Task Address_lookups_walk_region_raion_town_street_and_zip()
     {
-        // AddressAdjustment.xml (003, copied to the output) renames the republic in the list.
         var regions = await Get("address/regions/");
-        Assert.Equal(["Республика Татарстан (Татарстан)", "Московская область", "Тульская область"], regions.Select(r => (string)r["label"]));
+        Assert.Equal(["Республика Татарстан", "Московская область", "Тульская область"], regions.Select(r => (string)r["label"]));
         Assert.Equal(71, (long)(await Get("address/regions/тул")).Single()["value"]["id"]);
         Assert.Equal("Одинцовский район", (string)(await Get("address/raions/50/")).Single()["label"]);
 
@@ -41,7 +40,7 @@ public class LookupTests(HostFixture host)
         var zip = await Get("address/resolveAddressByZipCode/143002/");
         Assert.Equal(("Московская область", 5001L, "г. Одинцово"), ((string)zip["regionName"], (long)zip["raionCode"], (string)zip["townName"]));
         var byTown = await Get("address/getRegionAndRaionByTown/1600001/");
-        Assert.Equal(("Республика Татарстан (Татарстан)", 0L), ((string)byTown["regionName"], (long)byTown["raionCode"]));
+        Assert.Equal(("Республика Татарстан", 0L), ((string)byTown["regionName"], (long)byTown["raionCode"]));
 
         var status = JObject.Parse(await (await Post("address/getDeprecationStatus", new { regionName = "Московская область", regionCode = 50, raionName = "Одинцовский район", raionCode = 5001, townName = "с. Знаменское", townCode = 500103 })).Content.ReadAsStringAsync());
         Assert.Equal((false, true), ((bool)status["raionIsDeprecated"], (bool)status["townIsDeprecated"]));
@@ -65,6 +64,11 @@ public class LookupTests(HostFixture host)
         Assert.Contains("с. Жаворонки", (string)ok["addressString"]);
         // A town of a raion is not found without its raion.
         Assert.False((bool)(await Compile(Rf("Московская область", "с. Жаворонки", "ул. Лесная")))["validКЛАДР"]);
+        // A region picked from the list is printed once, in the wording of Адрес.RegionMappings.
+        var kazan = Rf((string)(await Get("address/regions/тат")).Single()["label"], "г. Казань", "ул. Баумана");
+        kazan.Индекс = "420111";
+        var kazanText = await Compile(kazan);
+        Assert.Equal(("420111, Республика Татарстан (Татарстан), г. Казань, ул. Баумана, д.1", true), ((string)kazanText["addressString"], (bool)kazanText["validКЛАДР"]));
         Assert.True((bool)(await Compile(new Адрес { Страна = "Германия", Город = "Берлин" }))["validКЛАДР"]);
         Assert.False((bool)(await Compile(new Адрес { Страна = "Атлантида", Город = "Посейдония" }))["validКЛАДР"]);
     }
@@ -76,8 +80,7 @@ public class LookupTests(HostFixture host)
         var t = package.Справки[0].ТитульныйЛист;
         t.ЛичныеДанныеЗаявителя.Регистрация = Rf("Тульская область", "г. Тула", "ул. Советская");
         t.ЛичныеДанныеЗаявителя.ФактическоеПроживание = Rf("Тульская область", "г. Тула", "ул. Ленина");
-        // The substituted name maps back to the database name.
-        t.ЛичныеДанные.Регистрация = Rf("Республика Татарстан (Татарстан)", "г. Казань", "ул. Баумана");
+        t.ЛичныеДанные.Регистрация = Rf("Республика Татарстан", "г. Казань", "ул. Баумана");
         t.ЛичныеДанные.ФактическоеПроживание = new Адрес { Страна = "Германия", Город = "Берлин", Улица = "Unter den Linden" };
         var path = Path.Combine(host.Dir, "addresses.xsb");
         XsbUtils.SaveZipPackageToFile(path, "1.5", "test", package);
