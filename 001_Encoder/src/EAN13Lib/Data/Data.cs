@@ -501,6 +501,9 @@ namespace EAN13Lib.Data
             //Номер раздела
             string secNum = SectionNumber.ToString();
            
+            if (secNum.Length > 1)
+                throw new InvalidOperationException(string.Format("Поле \"Номер раздела\" превышает {0}", 9));
+
             sb.Append(secNum);
 
             //Номер страницы в разделе
