@@ -199,7 +199,7 @@ namespace AddressEngine
             }
 
             List<Town> towns = townsColl.Query()
-                                        .Where(regionFilter+raionFilter+nameFilterStr, nameFilterArg)
+                                        .Where(String.IsNullOrEmpty(regionFilter+raionFilter+nameFilterStr) ? "true" : regionFilter+raionFilter+nameFilterStr, nameFilterArg)
                                         .ToList();
 
             IEnumerable<Town> prioritizedTowns = towns
@@ -544,6 +544,7 @@ namespace AddressEngine
             }
             foreach(long townIntID in towns) {
                 var town = townsColl.FindOne(twn => twn.ObjectId == townIntID && twn.Deprecated == false);
+                if(town == null) continue;
                 if(!raions.Contains(town.Raion)) {
                     raions.Add(town.Raion);
                 }
@@ -576,7 +577,7 @@ namespace AddressEngine
                 var regionCode = regions.First();
                 var region = regionsColl.FindOne(rgn => rgn.ObjectId == regionCode && rgn.Deprecated == false);
                 returnValue.regionCode = regionCode;
-                returnValue.regionName = region.FullName(this);
+                returnValue.regionName = region != null ? region.FullName(this) : "";
             }
 
             return returnValue;
