@@ -46,9 +46,8 @@ namespace AddressEngine {
             if (!string.IsNullOrEmpty(S) && FirstSocrStr.Any(firstSocr => firstSocr == S)) {
                 return String.Format("{0} {1}", S, N);
             } else { 
-                // A null S reaches this line and S.EndsWith throws, so S must be set for types
-                // outside both lists.
-                return String.Format("{0}{2} {1}", S, N, S.EndsWith(".")? "" : "." );
+                // A null S is treated here the same as an empty one.
+                return String.Format("{0}{2} {1}", S, N, (S ?? "").EndsWith(".")? "" : "." );
             }
         }
 
