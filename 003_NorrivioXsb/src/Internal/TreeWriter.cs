@@ -19,8 +19,7 @@ namespace Norrivio.Xsb.Internal
         /// </summary>
         private readonly Stack<TreeElement> _stack = new Stack<TreeElement>();
         /// <summary>
-        /// Conditions pushed by If and popped by EndIf; only the innermost one is checked, outer
-        /// conditions are not combined.
+        /// Conditions pushed by If and popped by EndIf; all open conditions must hold.
         /// </summary>
         private readonly Stack<Func<bool>> _when = new Stack<Func<bool>>();
         private readonly IVisitorCallback _visitor;
@@ -202,7 +201,7 @@ namespace Norrivio.Xsb.Internal
 
         private bool EnsureWhen()
         {
-            return _when.Count == 0 || _when.Peek()();
+            return _when.All(predicate => predicate());
         }
 
         /// <summary>
@@ -224,10 +223,10 @@ namespace Norrivio.Xsb.Internal
                 treeElement.parent.items.Remove(treeElement);
 
             PlainTreeElementsList.Remove(treeElement);
-            // Lowers ancestor counts by only one whatever the size of the removed subtree; since
-            // only nodes without leaves are removed here, this is the point where counts can
-            // drift.
-            ReduceNoOfLeavesInParentNodesRecousively(treeElement.parent);
+            // Lowers ancestor counts by the number of leaves in the removed subtree.
+            var removedLeaves = treeElement.isALeaf ? 1 : treeElement.numberOfLeaves;
+            for (var i = 0; i < removedLeaves; i++)
+                ReduceNoOfLeavesInParentNodesRecousively(treeElement.parent);
         }
 
         public void SetNoOfLeavesInParentNodesRecousively(TreeElement parentNode)
