@@ -49,7 +49,7 @@ namespace Norrivio.Xsb.Internal
 
         public XsbWriter AddXsbAttribute(string name, DateTime? value, XsbOptions options = XsbOptions.None)
         {
-            // When the innermost If condition is false the attribute is skipped.
+            // When any open If condition is false the attribute is skipped.
             if (!EnsureWhen()) return this;
 
             if (value != null)
@@ -279,7 +279,7 @@ namespace Norrivio.Xsb.Internal
 
         private bool EnsureWhen()
         {
-            return _when.Count == 0 || _when.Peek()();
+            return _when.All(predicate => predicate());
         }
     }
 }
