@@ -128,11 +128,10 @@ public class EqualityVisitor : IModelNodeVisitor<EntityModel, bool>
             return answer.Value;
         }
 
-        // The document is compared through Accept, so the overload follows the runtime type of the
-        // first entry's document. Accept is called on that value directly, so it must be non-null
-        // here. A null document on the second side reaches the chosen overload as null and yields
-        // false.
-        return element1.ДокументУдостоверяющийЛичность.Accept(this, element2.ДокументУдостоверяющийЛичность) &&
+        // The document is compared through ComplexEquals, so the overload follows the runtime type of
+        // the first entry's document. Nulls are settled there first: two missing documents match,
+        // and a document missing on only one side yields false.
+        return ComplexEquals(element1.ДокументУдостоверяющийЛичность, element2.ДокументУдостоверяющийЛичность) &&
                Visit(element1.Регистрация, element2.Регистрация) &&
                Visit(element1.ФактическоеПроживание, element2.ФактическоеПроживание) &&
                Visit(element1.МестоРаботы, element2.МестоРаботы) &&
