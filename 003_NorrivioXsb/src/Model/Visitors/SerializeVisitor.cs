@@ -193,12 +193,12 @@ namespace Norrivio.Xsb.Model.Visitors
         }
 
         /// <summary>
-        /// The shape matches the other simple income types, but the chain starts directly with the
-        /// amount.
+        /// The shape matches the other simple income types.
         /// </summary>
         public object Visit(ДоходОтЦенныхБумагИДолейУчастияВКоммерческихОрганизациях item, object arg)
         {
             BeginXsbObject(item, "Доход")
+                .Execute(() => WriteFilter(item))
                 .AddXsbAttribute("ВеличинаДохода", item.ВеличинаДохода, XsbOptions.PrintOn)
                 .AddXsbAttribute("СведениеОДоходе", item.СведениеОДоходе, XsbOptions.PrintOn | XsbOptions.StoreOff)
                 .AddXsbAttribute("ВидДохода", item.ВидДохода)
