@@ -55,7 +55,7 @@ namespace Norrivio.Xsb.Model.Visitors
 
             PropertyInfo[] properties = item.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty);
             // One copy is shared by all properties of this item, so Level grows by one for each
-            // entity property and a collection's name stays in ParentPath for later siblings.
+            // entity property.
             var childInfo = (arg as TreeScanNodeInfo)!.Clone() as TreeScanNodeInfo;
             foreach (PropertyInfo property in properties)
             {
@@ -72,13 +72,13 @@ namespace Norrivio.Xsb.Model.Visitors
                 {
                     var indx = 0;
                     // фиксация пути для обработки элементов колекции
-                    childInfo!.ParentPath = childInfo.ParentPath + "." + property.Name;
+                    var collectionPath = childInfo!.ParentPath + "." + property.Name;
                     foreach (EntityModel collectionItem in entities)
                     {
                         // Per-element clone keeps one element's index from leaking into the next,
                         // e.g. "Report.Rows[0]", then "Report.Rows[1]".
                         var collectionInfo = childInfo!.Clone() as TreeScanNodeInfo;
-                        collectionInfo!.ParentPath += $"[{indx}]";
+                        collectionInfo!.ParentPath = collectionPath + $"[{indx}]";
                         collectionInfo.CoolectionFlag = true;
                         collectionItem.Accept(this, (TArg)(object)collectionInfo);
                         indx++;
