@@ -13,10 +13,9 @@ public class ЖилойДом : НедвижимоеИмущество
                 if (!Пояснения.IsNullOrWhiteSpace())
                     sb.Append($" {Пояснения}");
 
-                // The area is printed whenever it has a value, with no check of
-                // НеПредусмотреноУказаниеПлощади. If the flag is set, the notice sentence appears
-                // before "кв.м.".
-                if (Площадь.HasValue)
+                // The area is printed when it has a value, unless
+                // НеПредусмотреноУказаниеПлощади is set.
+                if (Площадь.HasValue && !НеПредусмотреноУказаниеПлощади)
                 {
                     sb.Append($" {ПлощадьДляПечати} кв.м.");
                 }
