@@ -27,9 +27,9 @@ namespace Norrivio.Xsb.Model
 		{
 			get
 			{
-				// Throws if Собственность has been set to null, although СведениеОДоходе reaches
-				// this point even when ownership is null.
-				var инфо = Собственность.ВидСобственностиДляПечати;
+				// СведениеОДоходе reaches this point even when ownership is null; a null
+				// ownership yields an empty string.
+				var инфо = Собственность?.ВидСобственностиДляПечати;
 				if (!string.IsNullOrEmpty(инфо))
 					return "Собственность: " + инфо;
 				return string.Empty;
