@@ -30,8 +30,8 @@ namespace Norrivio.Xsb.Model
         public РасходНаПриобретениеЦифровойВалюты()
         {
             this.источникиСредствField = new ObservableCollection<ИсточникСредств>();
-            // The currency object is created eagerly because ОснованиеПриобретения dereferences it
-            // without a null check; assigning null through the setter makes that getter throw.
+            // The currency object is created eagerly so that ОснованиеПриобретения has data to print;
+            // when null is assigned through the setter, that getter returns null.
             this.цифроваяВалютаField = new ЦифроваяВалюта();
         }
 
@@ -59,6 +59,11 @@ namespace Norrivio.Xsb.Model
         {
             get
             {
+                if (ЦифроваяВалюта == null)
+                {
+                    return null;
+                }
+
                 // A transaction date equal to default(DateTime) counts as unset and is printed as
                 // an empty date.
                 DateTime? theDateTime = ЦифроваяВалюта.ДатаТранзакции != null
