@@ -552,7 +552,7 @@ namespace Norrivio.Xsb.Observers
 
         /// <summary>
         /// This returns true when no declaration in the packet has a land plot. Owned plots count
-        /// only when they have an Id. Plots in use count only when they are ИноеНедвижимоеИмущество
+        /// only when they have an Id. Plots in use count when they are ЗемельныйУчасток, or ИноеНедвижимоеИмущество
         /// whose kind equals the type name. The method returns false when either argument is null.
         /// </summary>
         protected bool CheckAkm24(Справка currentPerson, Пакет packet, string itemTypeDetails = "")
@@ -580,7 +580,7 @@ namespace Norrivio.Xsb.Observers
                 var utilization = person.Пользование;
                 if (utilization != null)
                 {
-                    var any = utilization.Any(t => t.Id != null && t.НедвижимоеИмущество is ИноеНедвижимоеИмущество && t.НедвижимоеИмущество.ВидНедвижимогоИмущества == nameof(ЗемельныйУчасток));
+                    var any = utilization.Any(t => t.Id != null && (t.НедвижимоеИмущество is ЗемельныйУчасток || t.НедвижимоеИмущество is ИноеНедвижимоеИмущество && t.НедвижимоеИмущество.ВидНедвижимогоИмущества == nameof(ЗемельныйУчасток)));
                     if (any)
                     {
                         land = true;
