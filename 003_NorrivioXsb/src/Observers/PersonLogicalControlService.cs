@@ -174,7 +174,7 @@ namespace Norrivio.Xsb.Observers
             }
 
             // Заполненные доходы от вкладов в банках и иных кредитных организациях
-            var incomeItem = person.Доходы!.SingleOrDefault(t => t.Id != null &&
+            var incomeItem = person.Доходы!.FirstOrDefault(t => t.Id != null &&
                                                                  t.ВидДохода ==
                                                                  ВидыДоходов
                                                                      .ДоходОтВкладовВБанкахИИныхКредитныхОрганизациях &&
@@ -232,11 +232,11 @@ namespace Norrivio.Xsb.Observers
             }
 
             // Отсутствуют заполненные доходы в виде процентов по вкладам по депозитному счету
-            if (person.Доходы != null && person.Доходы.SingleOrDefault(t => t.Id != null &&
+            if (person.Доходы != null && person.Доходы.Any(t => t.Id != null &&
                                                     t.ВидДохода ==
                                                     ВидыДоходов
                                                         .ДоходОтВкладовВБанкахИИныхКредитныхОрганизациях &&
-                                                    t.ВеличинаДохода != null && t.ВеличинаДохода > 0) != null)
+                                                    t.ВеличинаДохода != null && t.ВеличинаДохода > 0))
             {
                 return (null, 0);
             }
@@ -258,9 +258,9 @@ namespace Norrivio.Xsb.Observers
                 return null;
             }
 
-            // An escrow balance must be strictly greater than 1 000 000. SingleOrDefault throws if
-            // more than one escrow account qualifies.
-            var accountItem = person.Счета!.SingleOrDefault(t =>
+            // An escrow balance must be strictly greater than 1 000 000. The first qualifying
+            // escrow account is used.
+            var accountItem = person.Счета!.FirstOrDefault(t =>
                 t.Id != null && t.ВидСчета == "Эскроу" &&
                 t.ОстатокНаСчете != null && t.ОстатокНаСчете > 1_000_000M);
 
@@ -515,8 +515,8 @@ namespace Norrivio.Xsb.Observers
             }
 
             // The lender name is matched by substring on "Банк" or "банк" only, so other
-            // capitalisations do not match. SingleOrDefault throws if several bank loans qualify.
-            var obligationItem = person.СрочныеОбязательства!.SingleOrDefault(t =>
+            // capitalisations do not match. The first qualifying bank loan is used.
+            var obligationItem = person.СрочныеОбязательства!.FirstOrDefault(t =>
                 t.Id != null && t.ВидОбязательства == "Кредит" &&
                 t.ТипВторойСтороныОбязательства == "ЮрЛицо" && t.ЮрЛицо != null &&
                 (t.ЮрЛицо.Contains("Банк") || t.ЮрЛицо.Contains("банк")));
