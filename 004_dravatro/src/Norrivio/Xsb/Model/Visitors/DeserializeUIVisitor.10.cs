@@ -64,7 +64,7 @@ namespace Norrivio.Xsb.Model.Visitors
             if (xsbEntity.Items.Count > 0 && xsbEntity.Items[0].Name == "reviews")
             {
                 entityModel.reviews = SetРецензии(entityModel.reviews, xsbEntity.Items[0]);
-                return true;
+                return xsbEntity.Items.Count == 1;
             }
             return false;
         }
