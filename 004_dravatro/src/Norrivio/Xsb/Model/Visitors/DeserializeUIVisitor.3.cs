@@ -233,7 +233,7 @@ namespace Norrivio.Xsb.Model.Visitors
 				// place and does not replace it with another kind.
 				if (nested != null || item.Источник is ИсточникСредствБазовый)
 				{
-					if (item.Источник == null)
+					if (item.Источник is not ИсточникСредствБазовый)
 						item.Источник = new ИсточникСредствБазовый();
 					if (nested != null)
 						((ИсточникСредствБазовый)item.Источник).Источник = nested.ConvertToString();
@@ -255,7 +255,7 @@ namespace Norrivio.Xsb.Model.Visitors
 					ParsingObject = parent;
 				}
 				else if (source.Items.FirstOrDefault(p => p.Name == "ВидДохода") != null || item.Источник is Доход)
-					item.Источник = ConvertДоход(source, (Доход?)item.Источник);
+					item.Источник = ConvertДоход(source, item.Источник as Доход);
 				else if (source.Items.FirstOrDefault(p => p.Name == "ВидОбязательства") != null || item.Источник is СрочноеОбязательство)
 					item.Источник = VisitAs<СрочноеОбязательство>(source, (СрочноеОбязательство?)item.Источник);
 				else
