@@ -390,9 +390,9 @@ namespace Norrivio.Xsb.Model.Visitors
             if (entity.Name != name)
                 throw new XsbParserException($"Ожидался элемент: {name}, фактическое значение: {entity.Name}");
 
-            // This reads "operation" through the indexer before the ContainsKey check below it, so
-            // an element without that attribute throws here unless the current value is null.
-            if (element == null || int.Parse(entity.ElementAttributes["operation"]) == 0)
+            // An element without the "operation" attribute keeps its current value unless that
+            // value is null.
+            if (element == null || (entity.ElementAttributes.ContainsKey("operation") && int.Parse(entity.ElementAttributes["operation"]) == 0))
                 element = new T();
 
             ((EntityModel)element).Accept(new DeserializeUIVisitor(entity, _packet, _indexСправка), null);
