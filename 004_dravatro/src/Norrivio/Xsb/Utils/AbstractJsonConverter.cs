@@ -22,6 +22,8 @@ namespace Norrivio.Xsb.Utils
 
         public override object? ReadJson(JsonReader reader, Type objectType, object? existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
             var jObject = JObject.Load(reader);
             var target = Create(objectType, jObject);
             // The buffered object is read a second time to fill the chosen instance; the reader
