@@ -222,16 +222,18 @@ namespace Norrivio.Xsb.Utils {
             }
 
             string filepath = GetFullPathFileAppendix(entity.Value);
+            bool sameFile = string.Equals(Path.GetFullPath(filepath), Path.GetFullPath(entity.Value), StringComparison.OrdinalIgnoreCase);
 
             //удаляем файл если он есть
-            if (File.Exists(filepath))
+            if (!sameFile && File.Exists(filepath))
             {
                 // File.Copy without overwrite throws if the target exists, so an earlier copy is
                 // deleted first.
                 File.Delete(filepath);
             }
 
-            File.Copy(entity.Value, filepath);
+            if (!sameFile)
+                File.Copy(entity.Value, filepath);
 
             // Operation "100" marks the attachment as copied; GetValueResult skips entries with
             // this value when allrecord is false.
@@ -828,9 +830,9 @@ namespace Norrivio.Xsb.Utils {
 
             var (packageProgVersion, formPrintingProgramAppVersion) = XsbUtils.GetVersionProgramFromXml(stream.package, !stream.newFormat);
 
-            // String.Compare is an ordinal-culture text comparison, not numeric, so "10" sorts
-            // before "9"; a missing version in the file counts as older.
-            var cmpPacket = !String.IsNullOrEmpty(packageProgVersion) ? String.Compare(packageVersion, packageProgVersion) : 1;
+            // Versions are compared component by component, numerically where possible; a missing
+            // version in the file counts as older.
+            var cmpPacket = !String.IsNullOrEmpty(packageProgVersion) ? CompareVersions(packageVersion, packageProgVersion) : 1;
 
             // Code 1 and 2 mean the file is older and will be converted; code 3 means it was made
             // by a newer version and cannot be opened.
@@ -838,7 +840,7 @@ namespace Norrivio.Xsb.Utils {
             {
                 // With the package format older, the printing form version decides which message
                 // is shown.
-                var cmpApp = !String.IsNullOrEmpty(formPrintingProgramAppVersion) ? String.Compare(appVersion, formPrintingProgramAppVersion) : 1;
+                var cmpApp = !String.IsNullOrEmpty(formPrintingProgramAppVersion) ? CompareVersions(appVersion, formPrintingProgramAppVersion) : 1;
 
                 if (cmpApp > 0) // Форма печати больше версии в пакете тоже
                 {
@@ -879,6 +881,23 @@ namespace Norrivio.Xsb.Utils {
             }
 
             return response;
+        }
+
+        private static int CompareVersions(string a, string b)
+        {
+            if (a == null || b == null)
+                return String.Compare(a, b);
+            string[] pa = a.Split('.');
+            string[] pb = b.Split('.');
+            for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+            {
+                string sa = i < pa.Length ? pa[i] : "0";
+                string sb = i < pb.Length ? pb[i] : "0";
+                int cmp = long.TryParse(sa, out long na) && long.TryParse(sb, out long nb) ? na.CompareTo(nb) : String.Compare(sa, sb);
+                if (cmp != 0)
+                    return cmp;
+            }
+            return 0;
         }
 
         internal static XsbEntity GetXsbEntity(Node node)
