@@ -33,11 +33,10 @@ namespace Norrivio.Xsb.Utils
 		{
 			Node node = null;
 
-			// The root is also kept in a static field, so each call replaces it, and calls running
-			// in parallel share it.
-			_root = new Node(null, operationType, "", TypeJson.Root);
+			// The root is also kept in a static field, so each call replaces it.
+			node = new Node(null, operationType, "", TypeJson.Root);
 
-			node = _root;
+			_root = node;
 
 			// The string must deserialize to a JToken; a null or empty json gives a null token,
 			// and GetChildren throws on it.
@@ -58,9 +57,9 @@ namespace Norrivio.Xsb.Utils
 		{
 			Node node = null;
 
-			_root = new Node(null, operationType, "", TypeJson.Root);
+			node = new Node(null, operationType, "", TypeJson.Root);
 
-			node = _root;
+			_root = node;
 
 			GetChildren(operationType, (JToken)obj, node, insert_null);
 
@@ -479,10 +478,9 @@ namespace Norrivio.Xsb.Utils
 
 			for (int i = 0; i < persons.Count; i++)
 			{
-				// The check uses ?. but the assignment does not, so a null ТитульныйЛист throws
-				// here. Otherwise a missing ЛичныеДанные is filled from the applicant's data,
-				// changing the given objects.
-				if (persons[i].ТитульныйЛист?.ЛичныеДанные == null)
+				// A null ТитульныйЛист is skipped. Otherwise a missing ЛичныеДанные is filled
+				// from the applicant's data, changing the given objects.
+				if (persons[i].ТитульныйЛист != null && persons[i].ТитульныйЛист.ЛичныеДанные == null)
 					persons[i].ТитульныйЛист.ЛичныеДанные = persons[i].ТитульныйЛист.ЛичныеДанныеЗаявителя;
 			}
 
