@@ -168,7 +168,7 @@ namespace System.ObjectModel.DataProcessing
             }
             // When a file name is given, the shared document is saved, replaced by that file while
             // the node is looked up, and then restored. If no shared document was saved, the
-            // file's document stays as the shared source.
+            // shared source is set back to none.
             if (_source == null || fileName != null)
             {
                 if (_source != null)
@@ -190,7 +190,7 @@ namespace System.ObjectModel.DataProcessing
             // The id is placed inside the XPath as written; an id containing a double quote
             // changes the query.
             XmlNode xmlNode = _source.SelectSingleNode(string.Format("/Classifiers/Classifier[@Id=\"{0}\"]", id));
-            if (_sourceCopy != null)
+            if (fileName != null)
                 _source = _sourceCopy;
             if (xmlNode != null)
             {
