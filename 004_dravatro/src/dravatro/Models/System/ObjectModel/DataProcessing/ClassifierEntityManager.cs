@@ -33,10 +33,12 @@ public class ClassifierEntityManager
             list.Add(new ClassifierEItem { Value = item.Id, Label = item.Value, Order = item.Order.ToString() });
         }
 
-        // Order is compared as text, not as a number, so "10" sorts before "9".
+        // Order is compared as a number when both values parse, otherwise as text.
         list.Sort((ClassifierEItem x, ClassifierEItem y) =>
         {
-            return x.Order.CompareTo(y.Order);
+            return double.TryParse(x.Order, out var a) && double.TryParse(y.Order, out var b)
+                ? a.CompareTo(b)
+                : x.Order.CompareTo(y.Order);
         });
         return list;
     }
