@@ -71,7 +71,7 @@ namespace dravatro
                     // one and its recent files come first in the merged list.
                     foreach (var conf in existsUserConfigurationsFiles)
                     {
-                        if (resultLastFiles.Count >= maxCount) break;
+                        if (maxCount > 0 && resultLastFiles.Count >= maxCount) break;
                         //словарь параметров
                         XmlDocument xmlDocument1 = new XmlDocument();
                         xmlDocument1.Load(conf);
@@ -93,7 +93,7 @@ namespace dravatro
                             {
                                 // Paths found in several configs are added once; with maxCount
                                 // above zero, collection stops at that limit.
-                                if (resultLastFiles.Count >= maxCount) continue;
+                                if (maxCount > 0 && resultLastFiles.Count >= maxCount) continue;
                                 if (!resultLastFiles.Contains(item.Name)) resultLastFiles.Add(item.Name);
                                 if (maxCount > 0 && resultLastFiles.Count >= maxCount) break;
                             }
@@ -196,7 +196,7 @@ namespace dravatro
                         // Entries whose files no longer exist are dropped, then at most maxCount
                         // are kept in their stored order.
                         var lastFiles = nodeList1.OfType<XmlNode>().Where(i => File.Exists(i.InnerText)).Select(i => i.InnerText);
-                        resultLastFiles = lastFiles.Take(maxCount).ToList();
+                        resultLastFiles = (maxCount > 0 ? lastFiles.Take(maxCount) : lastFiles).ToList();
                     }
                 }
                 if (resultLastFiles.Count > 0)
