@@ -106,7 +106,7 @@ namespace QRLib.Data {
         /// valid passport number throws.
         /// </summary>
         public QrCodeInfo Clone() => new QrCodeInfo {
-            Data = this.Data.Clone() as string,
+            Data = this.Data?.Clone() as string,
             PageCountInDocument = this.PageCountInDocument,
             PageCountInSection = this.PageCountInSection,
             PageNumberInSection = this.PageNumberInSection,
