@@ -75,7 +75,7 @@ public class OtherPageQrCodes : BaseQrPage
                 currentQrCodeInfo.Data = currentData.ToString();
 
                 // Получаем лучший режим сжатия
-                arc = getBestArc(currentQrCodeInfo.Data, out newData);
+                var tmpArc = getBestArc(currentQrCodeInfo.Data, out newData);
                 currentQrCodeInfo.Data = newData;
 
                 eclRanges = checkIsInSize(currentQrCodeInfo, new int[] { 85, 85 });
@@ -88,7 +88,7 @@ public class OtherPageQrCodes : BaseQrPage
                     throw new InvalidOperationException($"В исходном XML уже существует элемент <{ReserveData.ResultNodeName}></{ReserveData.ResultNodeName}>. Повторное добавление этого элемента невозможно.");
 
                 qrCodeInfo0 = currentQrCodeInfo;
-                qrCodeInfoArc = arc;
+                qrCodeInfoArc = tmpArc;
             }
         }
 
@@ -323,7 +323,7 @@ public class OtherPageQrCodes : BaseQrPage
                             currentQrCodeInfo.Data = currentData.ToString();
 
                             // Получаем лучший режим сжатия
-                            arc = getBestArc(currentQrCodeInfo.Data, out data);
+                            var tmpArc = getBestArc(currentQrCodeInfo.Data, out data);
                             currentQrCodeInfo.Data = data;
 
                             var eclRange = checkIsInSize(currentQrCodeInfo, new int[] { 85 }, eclExceptions);
@@ -333,6 +333,7 @@ public class OtherPageQrCodes : BaseQrPage
                             if (eclRange != null && eclRange.ErrCorrLevel != ErrorCorrectionLevelExternal.L)
                             {
                                 eclRangesOne = eclRange;
+                                arc = tmpArc;
                                 // The stored index advances only for attempts that were kept, so
                                 // the next call resumes just after the last accepted filler.
                                 ReserveData.LastStoredPropertyIndex = num;
@@ -398,7 +399,7 @@ public class OtherPageQrCodes : BaseQrPage
                                 currentQrCodeInfo.Data = currentData.ToString();
 
                                 // Получаем лучший режим сжатия
-                                arc = getBestArc(currentQrCodeInfo.Data, out data);
+                                var tmpArc = getBestArc(currentQrCodeInfo.Data, out data);
                                 currentQrCodeInfo.Data = data;
 
                                 // The same rule as in the one-code branch applies, only with two
@@ -407,6 +408,7 @@ public class OtherPageQrCodes : BaseQrPage
                                 if (eclRange != null && eclRange.ErrCorrLevel != ErrorCorrectionLevelExternal.L)
                                 {
                                     eclRanges = eclRange;
+                                    arc = tmpArc;
                                     ReserveData.LastStoredPropertyIndex = num;
                                     qrCodeInfoFinal = currentQrCodeInfo;
                                 }
