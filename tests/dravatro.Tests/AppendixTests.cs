@@ -35,6 +35,9 @@ public class AppendixTests(HostFixture host)
         File.WriteAllText(Path.Combine(source, "income.pdf"), "scan");
         Assert.Contains("\"code\":0", await Update(0, "Приложения[1]", new { Наименование = "справка", ИмяФайла = "income.pdf", ПутьКФайлу = Path.Combine(source, "income.pdf"), КоличествоЛистов = 1 }));
         Assert.Equal("scan", File.ReadAllText(Path.Combine(folder, "income.pdf")));
+        // The copy beside the package, chosen again, stays.
+        Assert.Contains("\"code\":0", await Update(1, "Приложения[1].ПутьКФайлу", Path.Combine(folder, "income.pdf")));
+        Assert.Equal("scan", File.ReadAllText(Path.Combine(folder, "income.pdf")));
 
         // The client asks with the path it knows, as a Windows path too: only the file name counts.
         Assert.Equal("true", await host.Http.GetStringAsync("api/v1/appendix/check-exist-file?path=" + Uri.EscapeDataString(@"C:\scans\income.pdf")));

@@ -162,6 +162,12 @@ public class MergeCompareTests(HostFixture host)
             " заявитель Иванов Иван Иванович: доход по основному месту работы за 2023 год (5000 руб.) в точности совпадает с доходом за 2022 год (5000 руб.). Проверьте, что указаны сведения за 2023 год.",
             "4.0.1. заявитель Иванов Иван Иванович: общая сумма остатков на счетах (без учета ссудных счетов) в справке за 2023 год совпадает с суммой в справке за 2022 год. Проверьте, что остатки указаны по состоянию на отчетную дату (01.01.2024).",
         }, Remarks(persons).Order());
+
+        // A declaration without an identity document is compared too, the document shown as missing.
+        var (_, noDocument) = YearPair(p => p.Справки[0].ТитульныйЛист.ЛичныеДанныеЗаявителя.ДокументУдостоверяющийЛичность = null);
+        await Post("api/v1/compare/load-package-persons", $"{{\"path\":\"{noDocument}\"}}");
+        persons = await host.Http.GetStringAsync("api/v1/compare/load-compared-persons?index1=0&index2=0");
+        Assert.Equal(new[] { "Паспорт", "" }, JArray.Parse(persons).Select(p => (string)p["ТитульныйЛистCollection"].First(t => (string)t["name"] == "Документ удостоверяющий личность")["value"]));
     }
 
     [Fact]
@@ -187,6 +193,8 @@ public class MergeCompareTests(HostFixture host)
         {
             p.Справки[0].Счета.Clear();
             p.Справки[0].СрочныеОбязательства[0].ВидОбязательства = "Кредит";
+            // A second bank credit gives the same single remark.
+            p.Справки[0].СрочныеОбязательства.Add(new СрочноеОбязательство { ВидОбязательства = "Кредит", ТипВторойСтороныОбязательства = "ЮрЛицо", ЮрЛицо = "Банк", СуммаОбязательства = 200m });
         }));
 
         var persons = await host.Http.GetStringAsync("api/v1/compare/analyse-package");

@@ -63,6 +63,9 @@ public class PackageJobsTests(HostFixture host)
 
         Assert.True((bool)Reply(await Post("package/check-version?path=" + Uri.EscapeDataString(zip)))["response"]);
         Assert.Equal(3, (int)Reply(await Post("package/check-version?path=" + Uri.EscapeDataString(Write("newer.xsb", newer))))["code"]);
+        // Versions compare by number: 1.10 is newer than 1.5.
+        newer.Версия = "1.10";
+        Assert.Equal(3, (int)Reply(await Post("package/check-version?path=" + Uri.EscapeDataString(Write("newer.xsb", newer))))["code"]);
         Assert.Equal(2, JObject.Parse(await Upload(legacy))["Справки"].Count());
         var opened = JObject.Parse(await Upload(zip));
 
