@@ -5,7 +5,7 @@ using System.Diagnostics;
 
 namespace dravatro.Controllers
 {
-	public abstract class АppendixRoute
+	public abstract class AppendixRoute
 	{ 
 		public const string BASE_URL				= $"/api/v1/appendix";
 		public const string FILENAME				= "{filename}";
@@ -13,17 +13,17 @@ namespace dravatro.Controllers
 	}
 
 	[ApiController]
-	[Route(АppendixRoute.BASE_URL)]
-	public class АppendixController : Controller
+	[Route(AppendixRoute.BASE_URL)]
+	public class AppendixController : Controller
 	{
-		private readonly ILogger<АppendixController> _logger;
+		private readonly ILogger<AppendixController> _logger;
 
-		public АppendixController(ILogger<АppendixController> logger) => _logger = logger;
+		public AppendixController(ILogger<AppendixController> logger) => _logger = logger;
 
-		[HttpGet, Route(АppendixRoute.FILENAME)]
+		[HttpGet, Route(AppendixRoute.FILENAME)]
 		public IActionResult GetFileContent(string filename)
 		{
-			_logger.LogInformation($"Get запрос {АppendixRoute.BASE_URL}/{filename}");
+			_logger.LogInformation($"Get запрос {AppendixRoute.BASE_URL}/{filename}");
 
 			string? path = string.Empty;
 			string? s = null;
@@ -54,13 +54,13 @@ namespace dravatro.Controllers
 			}
 		}
 
-		[HttpGet, Route(АppendixRoute.CHECK_EXIST_FILE)]
+		[HttpGet, Route(AppendixRoute.CHECK_EXIST_FILE)]
 		public IActionResult GetExistFile(string path)
 		{
 			bool r = false;
 			string? s = null;
 			string filename = string.Empty;
-			_logger.LogInformation($"Get запрос {АppendixRoute.BASE_URL}/{АppendixRoute.CHECK_EXIST_FILE} params: {path}");
+			_logger.LogInformation($"Get запрос {AppendixRoute.BASE_URL}/{AppendixRoute.CHECK_EXIST_FILE} params: {path}");
 
 			try
 			{
