@@ -88,7 +88,7 @@ namespace Norrivio.Xsb.Model.Visitors
         }
 
         /// <summary>
-        /// The current-model reading lives in VisitЛичныеДанные (DeserializeUIVisitor.12.cs).
+        /// The current-model reading lives in VisitЛичныеДанные (DeserializeUIVisitor.PersonalData.cs).
         /// </summary>
         public object Visit(ЛичныеДанные item, object arg)
         {
