@@ -7,7 +7,7 @@ using Xunit;
 
 namespace dravatro.Tests;
 
-/// <summary>Jobs 6-9: merge, swap applicant and spouse, import an envelope, compare and analyse.</summary>
+/// <summary>Merge, swap applicant and spouse, import an envelope, compare and analyse.</summary>
 [Collection("host")]
 public class MergeCompareTests(HostFixture host)
 {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace dravatro.Tests;
 
-/// <summary>Jobs 1-5: open, new/add, edit/remove, save and autosave, reviews.</summary>
+/// <summary>Open, new/add, edit/remove, save and autosave, reviews.</summary>
 [Collection("host")]
 public class PackageJobsTests(HostFixture host)
 {
