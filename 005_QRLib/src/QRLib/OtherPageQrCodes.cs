@@ -64,7 +64,7 @@ public class OtherPageQrCodes : BaseQrPage
         {
             // Filler indexes 0..20 are tried in turn; the first that fits in two codes stops the
             // loop.
-            for (var i = 0; i <= 20; i++)
+            for (var i = 0; i <= ReserveData.MAX_PRIORITY; i++)
             {
                 var currentQrCodeInfo = qrCodeData.Clone();
                 var currentData = XElement.Parse(currentQrCodeInfo.Data);
@@ -193,7 +193,7 @@ public class OtherPageQrCodes : BaseQrPage
                         throw new InvalidOperationException($"В исходном XML уже существует элемент <{ReserveData.ResultNodeName}></{ReserveData.ResultNodeName}>. Повторное добавление этого элемента невозможно.");
 
                     int num = ReserveData.LastStoredPropertyIndex + 1;
-                    if (num > 20)
+                    if (num > ReserveData.MAX_PRIORITY)
                         num = 0;
 
                     if (!numbers.Contains(num))
@@ -306,7 +306,7 @@ public class OtherPageQrCodes : BaseQrPage
                         // 20, so successive calls within one time mark rotate through indexes
                         // 0..20.
                         int num = ReserveData.LastStoredPropertyIndex + 1;
-                        if (num > 20) // 20 - хардкод
+                        if (num > ReserveData.MAX_PRIORITY)
                             num = 0;
 
                         // Seeing an index a second time means all 21 have been tried, which ends
@@ -384,7 +384,7 @@ public class OtherPageQrCodes : BaseQrPage
                                 throw new InvalidOperationException($"В исходном XML уже существует элемент <{ReserveData.ResultNodeName}></{ReserveData.ResultNodeName}>. Повторное добавление этого элемента невозможно.");
 
                             int num = ReserveData.LastStoredPropertyIndex + 1;
-                            if (num > 20) // 20 - хардкод
+                            if (num > ReserveData.MAX_PRIORITY)
                                 num = 0;
 
                             if (!numbers.Contains(num))
