@@ -5,7 +5,7 @@
 //   node main.js [--app=FOLDER_OR_DLL] [program switches, e.g. --filename=PATH]
 //
 // --app (or env DRAVATRO_APP): the built program, a folder holding dravatro.dll or the dll itself,
-// relative to the current folder; default ../../004_dravatro/bin/Debug/net10.0 from this script.
+// relative to the current folder; default ../../dravatro/bin/Debug/net10.0 from this script.
 // Every other argument is passed on to the back end and is what App.CommandLine.HasSwitch and
 // GetSwitchValue see.
 // Prints: "WEBPORT <port>" once the back end is started, "CALL <event> <json args>" for each call
@@ -29,7 +29,7 @@ const own = process.argv.slice(2);
 const appArg = own.find(a => a.startsWith('--app='));
 const passOn = own.filter(a => a !== appArg);
 const app = appArg ? path.resolve(appArg.slice(6)) : process.env.DRAVATRO_APP ? path.resolve(process.env.DRAVATRO_APP)
-  : path.resolve(__dirname, '../../004_dravatro/bin/Debug/net10.0');
+  : path.resolve(__dirname, '../../dravatro/bin/Debug/net10.0');
 const dll = app.endsWith('.dll') ? app : path.join(app, 'dravatro.dll');
 const appDir = path.dirname(dll);
 if (!fs.existsSync(dll)) { console.error(`no ${dll}: build the program or give --app=FOLDER_OR_DLL`); process.exit(1); }

@@ -7,7 +7,7 @@ using Newtonsoft.Json.Serialization;
 namespace AddressEngine.Tests;
 
 /// <summary>
-/// Fills an address database from 002_AddressEngine/data/AddressData.json through AddressDataImport.
+/// Fills an address database from AddressEngine/data/AddressData.json through AddressDataImport.
 /// The JSON holds one array per collection, each row named by the C# properties (Id, ObjectId, ... ; O, T, N, S, P, Z, D for streets).
 /// </summary>
 public static class AddressDataFile
@@ -41,7 +41,7 @@ public static class AddressDataFile
     }
 
     /// <summary>
-    /// dotnet run --project tests/AddressEngine.Tests -- 002_AddressEngine/data/AddressData.json 002_AddressEngine/AddressDB.db
+    /// dotnet run --project tests/AddressEngine.Tests -- AddressEngine/data/AddressData.json AddressEngine/AddressDB.db
     /// </summary>
     public static void Main(string[] args)
     {

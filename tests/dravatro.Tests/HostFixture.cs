@@ -28,7 +28,7 @@ public sealed class HostFixture : IDisposable
         XsbUtils.SaveZipPackageToFile(InputFile, "1.5", "test", TestPackage.Full());
 
         var configuration = AppContext.BaseDirectory.Contains($"{Path.DirectorySeparatorChar}Release{Path.DirectorySeparatorChar}") ? "Release" : "Debug";
-        var app = Environment.GetEnvironmentVariable("DRAVATRO_APP") ?? Path.Combine(Root, "004_dravatro", "bin", configuration, "net10.0");
+        var app = Environment.GetEnvironmentVariable("DRAVATRO_APP") ?? Path.Combine(Root, "dravatro", "bin", configuration, "net10.0");
         var start = new ProcessStartInfo("node")
         {
             RedirectStandardOutput = true, RedirectStandardInput = true, RedirectStandardError = true,
