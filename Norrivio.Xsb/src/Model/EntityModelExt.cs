@@ -52,7 +52,7 @@ public static class EntityModelExt
         entity.Accept<object, object>(visitor, null);
     }
 
-    public static void ClearСompareResult(this EntityModel entity)
+    public static void ClearCompareResult(this EntityModel entity)
     {
         var visitor = new ForEachVisitor<object, object>((x, arg) => { x.compareResult = null; });
         entity.Accept<object, object>(visitor, null);

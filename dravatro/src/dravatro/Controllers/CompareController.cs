@@ -64,7 +64,7 @@ namespace dravatro.Controllers
                     int spravka2Index = compareParameters.spravka2index;
                     try
                     {
-                        _logger.LogInformation("Post запрос " + CompareRoute.BASE_URL + "/" + CompareRoute.SPRAVKA_СMP + ".");
+                        _logger.LogInformation("Post запрос " + CompareRoute.BASE_URL + "/" + CompareRoute.SPRAVKA_CMP + ".");
                         _logger.LogInformation($"Параметры сравнения:{Environment.NewLine}" +
                                                $"packet1path = {compareParameters.packet1path}{Environment.NewLine}" +
                                                $"spravka1index = {compareParameters.spravka1index}{Environment.NewLine}" +
@@ -319,7 +319,7 @@ namespace dravatro.Controllers
             }
 
             string json = JsonUtils.MakeJsonFromPersonsList( list );
-            Program.package.ClearСompareResult();
+            Program.package.ClearCompareResult();
             _logger.LogInformation("result:" + Environment.NewLine + json);
             return Content(json);
         }
@@ -360,7 +360,7 @@ namespace dravatro.Controllers
             }
 
             string json = JsonUtils.MakeJsonFromPersonsList(list);
-            Program.package.ClearСompareResult();
+            Program.package.ClearCompareResult();
             _logger.LogInformation("result:" + Environment.NewLine + json);
             return Content(json);
         }

@@ -3,7 +3,7 @@ namespace dravatro.Controllers
     public abstract class CompareRoute
     {
         public const string BASE_URL = "/api/v1/compare";
-        public const string SPRAVKA_СMP = "spravka-cmp";
+        public const string SPRAVKA_CMP = "spravka-cmp";
         public const string SPRAVKA_LOAD_CMP = "spravka-load-cmp";
         public const string LOAD_PACKAGE_PERSONS = "load-package-persons";
         public const string DISPOSE_COMPARE_PACKAGE = "dispose-compare-package";
