@@ -1,8 +1,8 @@
 // Stand-in for the page renderer Fenvovia.Reporting (not in this repository). It lays out no form
 // text: for the selected declaration it renders plain A4 PNG pages (150 dpi), a title page and one
 // page for each section of the form that has entries (attachments are files, not a form section).
-// Each page carries the codes the project's own code computes: the four EAN-13 codes of 001
-// EAN13Utils.Get4Codes along the top and the QR codes of 005 along the bottom (FirstPageQrCodes of
+// Each page carries the codes the project's own code computes: the four EAN-13 codes of Encoder
+// EAN13Utils.Get4Codes along the top and the QR codes of QRLib along the bottom (FirstPageQrCodes of
 // XsbUtils.SerializeForFirstPageQR on the title page, OtherPageQrCodes of XsbUtils.SerializeForQR
 // of the section on the others).
 using EAN13Lib;
