@@ -79,6 +79,8 @@ public class ApplicationTests(HostFixture host)
         Assert.Equal("text/html", page.Content.Headers.ContentType.MediaType);
         Assert.Contains("ClientApp", await page.Content.ReadAsStringAsync());
         Assert.Equal(HttpStatusCode.NotFound, (await host.Http.GetAsync("api/v1/application/static-file?filename=none.js")).StatusCode);
+        // Only files of the front end's folder: log4net.config lies in the program's own folder, above it.
+        Assert.Equal(HttpStatusCode.NotFound, (await host.Http.GetAsync("api/v1/application/static-file?filename=..%2F..%2Flog4net.config")).StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, (await host.Http.GetAsync("api/v1/application/static-file")).StatusCode);
     }
 

@@ -342,10 +342,11 @@ namespace dravatro.Controllers
 				{
 					filename = HttpUtility.UrlDecode(filename.Replace("+", "%2B"));
 
-					filepath = System.IO.Path.Combine(Program.spaStaticFilesPathFull, filename);
+					filepath = System.IO.Path.GetFullPath(System.IO.Path.Combine(Program.spaStaticFilesPathFull, filename));
 					_logger.LogInformation($"Локальный путь: {filepath}");
 
-					if (System.IO.File.Exists(filepath))
+					// Only files inside the static folder (its root ends with a separator) are served.
+					if (filepath.StartsWith(Program.spaStaticFilesPathFull) && System.IO.File.Exists(filepath))
 					{
 						/*Read the File data into memory.*/
 						var stream = System.IO.File.OpenRead(filepath);
