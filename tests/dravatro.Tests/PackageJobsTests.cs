@@ -79,6 +79,10 @@ public class PackageJobsTests(HostFixture host)
         Assert.Equal(host.InputFile, await Get("package/check-input-file"));
         var missing = await host.Http.PostAsync("api/v1/package/upload?path=" + Uri.EscapeDataString(F("none.xsb")), null);
         Assert.Equal(406, (int)missing.StatusCode);
+        // A file that does not load leaves the opened package where it was, so a save does not write over that file.
+        File.WriteAllText(F("broken.xsb"), "не пакет");
+        Assert.Equal(406, (int)(await host.Http.PostAsync("api/v1/package/upload?path=" + Uri.EscapeDataString(F("broken.xsb")), null)).StatusCode);
+        Assert.Equal(zip, await Get("package/package-file-path"));
     }
 
     [Fact]

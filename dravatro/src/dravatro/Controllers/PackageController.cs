@@ -513,14 +513,15 @@ public class PackageController : Controller
             }
             else
             {
-               DravatroUtils.packetPath = filename;
-               DravatroUtils.packetFileName = Path.GetFileNameWithoutExtension(filename);
-               ZipPackage zip = XsbUtils.LoadZipPackageFromFile(DravatroUtils.packetPath);
+               ZipPackage zip = XsbUtils.LoadZipPackageFromFile(filename);
                if (zip.extractedFromVersionBeforeZippedFileFormatImplementation)
                {
                   onlyRead = true;
                }
                Program.package = XsbUtils.LoadPackageFromZipPackage(zip);
+               // The path follows the package only once the file has loaded.
+               DravatroUtils.packetPath = filename;
+               DravatroUtils.packetFileName = Path.GetFileNameWithoutExtension(filename);
                Program.package.Версия = Program.packageVersion;
                Program.package.Программа = Program.appVersion;
                Program.loadReviews = XsbUtils.LoadReviewsToPacket(XsbUtils.LoadReviewFromZipPackage(zip), Program.package);
