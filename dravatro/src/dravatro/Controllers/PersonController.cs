@@ -27,9 +27,9 @@ namespace dravatro.Controllers
     {
         /// <summary>
         /// Shared by all controller instances so that add, update and remove on the single
-        /// Program.package never interleave.
+        /// Program.package never interleave; the autosave takes it too.
         /// </summary>
-        private static readonly object PersonControllerLockObject = new object();
+        internal static readonly object PersonControllerLockObject = new object();
         private static bool lockRepeat = false;
 
         private readonly ILogger<PersonController> _logger;

@@ -70,7 +70,7 @@ namespace dravatro.Services
                         if (Settings.Default.EnableAutoSave)
                         {
                             var autoSavePath = DravatroUtils.ToTemporalFile(DravatroUtils.packetPath);
-                            lock (new object())
+                            lock (Controllers.PersonController.PersonControllerLockObject)
                             {
                                 // The folder is the path with the file name removed.
                                 var folderName = autoSavePath.Substring(0, autoSavePath.Length - System.IO.Path.GetFileName(autoSavePath).Length);
