@@ -27,7 +27,7 @@ namespace QRLib.Tests
             EncoderSettings.Use(new ImageSharpEncoderSettings());
         }
 
-        private static QrCodeInfo Info(int second) => new QrCodeInfo(Xml, 1, 1, 1, 2, "4500123456", "AB 123", false, new DateTime(2025, 3, 4, 15, 6, second));
+        private static QrCodeInfo Info(int second, string xml = Xml) => new QrCodeInfo(xml, 1, 1, 1, 2, "4500123456", "AB 123", false, new DateTime(2025, 3, 4, 15, 6, second));
 
         private static ReserveData Reserve() => new ReserveData { Fio = "Иванов Иван Иванович", PassportIssueDate = IssueDate };
 
@@ -61,14 +61,16 @@ namespace QRLib.Tests
         }
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void OtherPageCodes_ReadBack_GiveSameData(bool withReserve)
+        [InlineData(false, Xml, ZipType.Br)]
+        [InlineData(true, Xml, ZipType.Br)]
+        [InlineData(false, "<Доход />", ZipType.No)]   // no archiver makes it shorter: it goes uncompressed, and says so
+        public void OtherPageCodes_ReadBack_GiveSameData(bool withReserve, string xml, ZipType packedBy)
         {
             var page = withReserve ? new OtherPageQrCodes(Reserve()) : new OtherPageQrCodes();
-            var parsed = new OtherPageQrCodes().Parse(page.GetQrCodes(Info(2)).Select(Read).ToArray());
+            var parsed = new OtherPageQrCodes().Parse(page.GetQrCodes(Info(2, xml)).Select(Read).ToArray());
 
-            Assert.Equal(Xml, parsed.QrCodeInfo.Data);
+            Assert.Equal(xml, parsed.QrCodeInfo.Data);
+            Assert.All(parsed.QrCodePrefixList, p => Assert.Equal(packedBy, p.ZipType));
             Assert.Equal("4500123456", parsed.QrCodeInfo.PassportNumber);
             Assert.Equal(withReserve ? IssueDate : null, parsed.ReserveData?.PassportIssueDate);
             Assert.Equal(withReserve ? "Иванов Иван Иванович" : null, parsed.ReserveData?.Fio);

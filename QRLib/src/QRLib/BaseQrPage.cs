@@ -151,15 +151,15 @@ namespace QRLib
 
         /// <summary>
         /// Tries every archiver, including no compression, and keeps the shortest result. Ties keep
-        /// the earlier result, and if none is shorter than the input the data stays unchanged but
-        /// the type stays Br.
+        /// the earlier result, and if none is shorter than the input the data stays unchanged and
+        /// the type is No.
         /// </summary>
         protected ZipType getBestArc(string data, out string encodedData)
         {
             encodedData = data;
             int len = encodedData.Length;
             string retStr = encodedData;
-            ZipType type = ZipType.Br;
+            ZipType type = ZipType.No;
             foreach (var value in ArcDict)
             {
                 // Input containing symbols any archiver treats as control characters is rejected
