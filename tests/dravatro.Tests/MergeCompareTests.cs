@@ -204,5 +204,11 @@ public class MergeCompareTests(HostFixture host)
             "4.0.2. заявитель Иванов Иван Иванович: за 2023 год указан доход по основному месту работы или от педагогической и научной деятельности, однако не указан ни один счет в банке. Проверьте, на какой счет поступал доход (раздел 4).",
             "6.2.3.1. заявитель Иванов Иван Иванович: в справке за 2023 год указан кредит, полученный в банке, однако не указан ни один счет в банке (раздел 4). Проверьте сведения о счете, на который поступили кредитные средства.",
         }, Remarks(persons).Order());
+
+        // A check that fails, here on two declarations filed for oneself, is reported, not dropped.
+        await Upload(Save("twoself.xsb", p => p.Справки.Add(Member(ЗаполняетсяНа.НаСебя, Passport("Петров", "Петр", Пол.Мужской)))));
+        var failed = await host.Http.GetAsync("api/v1/compare/analyse-package");
+        Assert.Equal(500, (int)failed.StatusCode);
+        Assert.StartsWith("Ошибка анализа пакета", await failed.Content.ReadAsStringAsync());
     }
 }

@@ -697,6 +697,7 @@ namespace Norrivio.Xsb.Observers
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
