@@ -34,6 +34,14 @@ public class PackageFormatTests : IDisposable
         using (var zip = ZipFile.Open(path, ZipArchiveMode.Read, Encoding.GetEncoding(866)))
             Assert.DoesNotContain("Справк", new StreamReader(zip.GetEntry("Пакет.xml")!.Open()).ReadToEnd());
         Assert.Equal(Text(package), Text(XsbUtils.LoadPackageFromFile(path)));
+        using (var reader = XsbUtils.GetXmlReaderFromStream(File.OpenRead(path)))
+            Assert.Equal("Пакет", reader.MoveToContent() == System.Xml.XmlNodeType.Element ? reader.LocalName : null);
+
+        // Each save serializes again; the serializer is made once, its generated assembly is not made anew.
+        int Generated() => AppDomain.CurrentDomain.GetAssemblies().Count(a => a.IsDynamic);
+        var generated = Generated();
+        for (var i = 0; i < 10; i++) Text(package);
+        Assert.InRange(Generated() - generated, 0, 2);
     }
 
     [Fact]
@@ -93,6 +101,9 @@ public class PackageFormatTests : IDisposable
         Assert.Equal("уточнить доход", Assert.Single(loaded.Справки[0].Доходы[0].reviews).Содержание);
         Assert.Equal(loaded.Справки[0].guid, loaded.Справки[0].Доходы[0].reviews[0].СправкаGuid);
         Assert.Equal("пакет", Assert.Single(loaded.reviews).Содержание);
+        var gathered = new Рецензии { Список = new() };
+        Assert.True(Utils.SaveEntityToReviewsOld(package, gathered));
+        Assert.Equal(2, gathered.Список.Count);
         var missing = new Рецензии { Список = new() { new Рецензия { guid = Guid.NewGuid(), ЭлементПакетаId = "нет-такого" } } };
         Assert.Equal(1, XsbUtils.LoadReviewsToPacket(missing, loaded).BadLink);
     }

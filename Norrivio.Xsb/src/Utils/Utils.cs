@@ -254,6 +254,7 @@ public static class Utils
     public static bool SaveEntityToReviewsOld(EntityModel entity, Рецензии copiedReviews)
     {
         bool copied = false;
+        copiedReviews.Список.Clear();
         var visitor = new ForEachVisitor<object?, object?>(
             innerOp: (EntityModel x, object? arg) =>
             {
@@ -264,7 +265,6 @@ public static class Utils
                     if (_propertyObject != null)
                     {
                         ObservableCollection<Рецензия> reviews = (ObservableCollection<Рецензия>)_propertyObject;
-                        copiedReviews.Список.Clear();
 
                         if (reviews != null && reviews.Count > 0)
                         {

@@ -12,6 +12,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.IO.Compression;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 using System.Security.Cryptography;
 
@@ -27,6 +28,8 @@ namespace Norrivio.Xsb.Utils
         private const string EncrString = "ENCRYPTION_PASSWORD_PLACEHOLDER";
         public static readonly string XsiNamespaceName = "http://www.w3.org/2001/XMLSchema-instance";
         public static readonly string XsiNamespacePrefix = "xsi";
+        // Serializers built with XmlAttributeOverrides, one for each type and setting (see Serialize).
+        private static readonly ConcurrentDictionary<(Type, string), XmlSerializer> Serializers = new();
         public static string XmlCorrectDateTimeToDate(string xml)
         {
             // These elements store real timestamps, so their time part must be kept.
@@ -240,9 +243,9 @@ namespace Norrivio.Xsb.Utils
                 attrs.Add(typeof(СекцияТитульныйЛист), "НазваниеПринтера", attr);
             }
 
-            // A serializer built with XmlAttributeOverrides is not cached by XmlSerializer, so
-            // every call generates a new assembly.
-            var xmlSerializer = new XmlSerializer(typeof(T), attrs);
+            // A serializer built with XmlAttributeOverrides is not cached by XmlSerializer and
+            // generates a new assembly each time it is built, so it is built once and kept.
+            var xmlSerializer = Serializers.GetOrAdd((typeof(T), excludeVersionIdAndModDate.ToString()), _ => new XmlSerializer(typeof(T), attrs));
             var stringWriter = new StringWriterWithEncoding(Encoding.UTF8);
 
             var sett = new XmlWriterSettings();
@@ -275,7 +278,7 @@ namespace Norrivio.Xsb.Utils
             attrs.Add(typeof(Адрес), "validКЛАДР", attrIgnore);
             attrs.Add(typeof(EntityModel), "Id", attrIgnore);
 
-            var xmlSerializer = new XmlSerializer(typeof(T), attrs);
+            var xmlSerializer = Serializers.GetOrAdd((typeof(T), elementName), _ => new XmlSerializer(typeof(T), attrs));
             var stringWriter = new StringWriter();
 
             var sett = new XmlWriterSettings();
@@ -916,11 +919,11 @@ namespace Norrivio.Xsb.Utils
             using (ZipArchive archive = new ZipArchive(inStream, ZipArchiveMode.Read, false, Encoding.GetEncoding(866)))
             foreach (ZipArchiveEntry entry in archive.Entries)
             {
-                // The package entry is returned as stored, without Decrypt. If both "Пакет" and
-                // "Пакет.xml" exist, the one listed later wins.
+                // The package entry is returned decrypted. If both "Пакет" and "Пакет.xml" exist,
+                // the one listed later wins.
                 if (entry.Name == "Пакет" || entry.Name == "Пакет.xml")
                 {
-                    package = new System.IO.StreamReader(entry.Open()).ReadToEnd();
+                    package = Decrypt(new System.IO.StreamReader(entry.Open()).ReadToEnd());
                 }
             }
 
